@@ -1,6 +1,6 @@
 using MathNet.Numerics.IntegralTransforms;
 using MathNet.Numerics.Statistics;
-using TelreVex.Model.AldaraClass;
+using static TelreVex.Model.AldaraClass;
 using System;
 using System.Collections.Generic;
 using System.Linq;

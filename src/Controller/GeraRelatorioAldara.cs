@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using TelreVex.DAO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
 using System.Windows.Forms;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing.Layout;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Drawing.Layout;
 using System.Linq;
 using TelreVex.Model;
 
@@ -2330,17 +2330,17 @@ namespace TelreVex.Controller
         /// of valores becomes one table row. The columns share 7 cm equally: with 5 columns each is
         /// 1.4 cm.
         /// </summary>
-        MigraDoc.DocumentObjectModel.Tables.Table CreateTable(string title, string[,] valores)
+        MigraDocCore.DocumentObjectModel.Tables.Table CreateTable(string title, string[,] valores)
         {
-            MigraDoc.DocumentObjectModel.Tables.Table table = new Table();
+            MigraDocCore.DocumentObjectModel.Tables.Table table = new Table();
 
             table.Style = "Table";
-            table.Borders.Color = MigraDoc.DocumentObjectModel.Colors.White;
+            table.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.White;
             // Both colours are semi-transparent blue, the title cell slightly stronger, on white
             // borders.
-            table.Shading.Color = MigraDoc.DocumentObjectModel.Color.FromArgb(25, 83, 170, 237);
+            table.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(25, 83, 170, 237);
             table.Borders.Width = 0.2;
-            table.Format.Font = new MigraDoc.DocumentObjectModel.Font("Arial", 8);
+            table.Format.Font = new MigraDocCore.DocumentObjectModel.Font("Arial", 8);
             table.BottomPadding = 2;
             table.TopPadding = 2;
             table.LeftPadding = 2;
@@ -2349,7 +2349,7 @@ namespace TelreVex.Controller
             for (int i = 0; i < valores.GetLength(1); i++)
             {
                 Column column = table.AddColumn(Unit.FromCentimeter(7.0f / valores.GetLength(1)));
-                column.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+                column.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
             }
 
             Row row;
@@ -2358,8 +2358,8 @@ namespace TelreVex.Controller
             cell = row.Cells[0];
             cell.AddParagraph(title);
             cell.Format.Font.Bold = true;
-            cell.Shading.Color = MigraDoc.DocumentObjectModel.Color.FromArgb(35, 0, 102, 255);
-            cell.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            cell.Shading.Color = new MigraDocCore.DocumentObjectModel.Color(35, 0, 102, 255);
+            cell.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
             // MergeRight counts the extra cells, so n columns need n - 1.
             cell.MergeRight = valores.GetLength(1) - 1;
             for (int i = 0; i < valores.GetLength(0); i++)
@@ -2368,7 +2368,7 @@ namespace TelreVex.Controller
                 for (int j = 0; j < valores.GetLength(1); j++)
                 {
                     cell = row.Cells[j];
-                    cell.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+                    cell.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
                     cell.AddParagraph(valores[i, j]);
                 }
             }
@@ -2398,10 +2398,10 @@ namespace TelreVex.Controller
             direita.LeftPadding = 2;
             direita.RightPadding = 2;
             Column column = esquerda.AddColumn(Unit.FromCentimeter(7));
-            column.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            column.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
             column = direita.AddColumn(Unit.FromCentimeter(7));
-            column.Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            column.Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
             Row row;
             Cell cell;
             // The flags add "(M)" when TipoAnalise is "M" and "(*)" when ProvaAlterada is set.
@@ -3172,7 +3172,7 @@ namespace TelreVex.Controller
             // PrepareDocument must run before RenderObject. The width passed is the page width of
             // the default setup, which is wider than the 7 cm tables, so they are drawn at their
             // own size.
-            MigraDoc.Rendering.DocumentRenderer renderer = new MigraDoc.Rendering.DocumentRenderer(doc);
+            MigraDocCore.Rendering.DocumentRenderer renderer = new MigraDocCore.Rendering.DocumentRenderer(doc);
             renderer.PrepareDocument();
             renderer.RenderObject(graphics,
               new XUnit(1.2, XGraphicsUnit.Centimeter), new XUnit(6, XGraphicsUnit.Centimeter), new XUnit(doc.DefaultPageSetup.PageWidth.Centimeter), esquerda);

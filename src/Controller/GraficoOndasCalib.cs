@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using TelreVex.Model.HitClass;
+using static TelreVex.Model.HitClass;
 
 namespace TelreVex.Controller
 {

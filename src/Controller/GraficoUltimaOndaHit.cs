@@ -12,7 +12,7 @@ using System.Drawing.Drawing2D;
 
 namespace TelreVex.Controller
 {
-    public sealed class GraficoUltimaOndaHit : Control
+    public sealed class GraficoUltimaOndaHit : System.Windows.Forms.Control
     {
         /// <summary>
         /// These limits are static and shared by every chart instance. Hit curves are scaled

@@ -189,9 +189,9 @@ namespace TelreVex.Model
 
                 // The indexInit offset makes the returned indices absolute, so they can be used
                 // directly on Canal1 and Times below.
-                Calculos.FindPeaksAndValleys(canalValues1, rotinas[r].indexInit, out rotinas[r].minListCanal1, out rotinas[r].maxListCanal1, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
-                Calculos.FindPeaksAndValleys(canalValues2, rotinas[r].indexInit, out rotinas[r].minListCanal2, out rotinas[r].maxListCanal2, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
-                Calculos.FindPeaksAndValleys(canalValues3, rotinas[r].indexInit, out rotinas[r].minListCanal3, out rotinas[r].maxListCanal3, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                Calculos.FindPeaksAndValleys(canalValues1, rotinas[r].indexInit, ref rotinas[r].minListCanal1, ref rotinas[r].maxListCanal1, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                Calculos.FindPeaksAndValleys(canalValues2, rotinas[r].indexInit, ref rotinas[r].minListCanal2, ref rotinas[r].maxListCanal2, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                Calculos.FindPeaksAndValleys(canalValues3, rotinas[r].indexInit, ref rotinas[r].minListCanal3, ref rotinas[r].maxListCanal3, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
 
 
                 //CALCULOS DE LOCALIZACAO DO MELHOR BATIMENTO E DIRECAO
@@ -213,19 +213,19 @@ namespace TelreVex.Model
                 {
                     // Velocity of this channel's own candidate run only (start index and count).
                     // It is used only to rank the channels.
-                    maiorVaclC1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, out mediaC1, indexC1, countC1, true);
+                    maiorVaclC1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, ref mediaC1, indexC1, countC1, true);
                 }
 
                 //VERIFICA PICOS DO C2
                 if (Calculos.FindNistagmusOnPeaksAndValleys(Canal2, Times, ref rotinas[r].minListCanal2, ref rotinas[r].maxListCanal2, ref direC2, ref indexC2, ref countC2, ref freqC2, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                 {
-                    maiorVaclC2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, out mediaC2, indexC2, countC2, true);
+                    maiorVaclC2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, ref mediaC2, indexC2, countC2, true);
                 }
 
                 //VERIFICA PICOS DO C3
                 if (Calculos.FindNistagmusOnPeaksAndValleys(Canal3, Times, ref rotinas[r].minListCanal3, ref rotinas[r].maxListCanal3, ref direC3, ref indexC3, ref countC3, ref freqC3, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                 {
-                    maiorVaclC3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, out mediaC3, indexC3, countC3, true);
+                    maiorVaclC3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, ref mediaC3, indexC3, countC3, true);
                 }
 
 
@@ -370,9 +370,9 @@ namespace TelreVex.Model
                 // applied with the shared marks. They are not the ranking values computed above.
                 if (rotinas[r].contadorMelhorBatimento > 0)
                 {
-                    rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, out rotinas[r].mediaVelocidadeCanal1, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
-                    rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, out rotinas[r].mediaVelocidadeCanal2, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
-                    rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, out rotinas[r].mediaVelocidadeCanal3, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                    rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, ref rotinas[r].mediaVelocidadeCanal1, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                    rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, ref rotinas[r].mediaVelocidadeCanal2, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                    rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, ref rotinas[r].mediaVelocidadeCanal3, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
                 }
 
                 //VERIFICA DIRECAO
@@ -453,9 +453,9 @@ namespace TelreVex.Model
 
                     double minDeslocamento = 0.99;
 
-                    Calculos.FindPeaksAndValleys(canalValues1, rotinas[r].indexInit, out rotinas[r].minListCanal1, out rotinas[r].maxListCanal1, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
-                    Calculos.FindPeaksAndValleys(canalValues2, rotinas[r].indexInit, out rotinas[r].minListCanal2, out rotinas[r].maxListCanal2, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
-                    Calculos.FindPeaksAndValleys(canalValues3, rotinas[r].indexInit, out rotinas[r].minListCanal3, out rotinas[r].maxListCanal3, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                    Calculos.FindPeaksAndValleys(canalValues1, rotinas[r].indexInit, ref rotinas[r].minListCanal1, ref rotinas[r].maxListCanal1, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                    Calculos.FindPeaksAndValleys(canalValues2, rotinas[r].indexInit, ref rotinas[r].minListCanal2, ref rotinas[r].maxListCanal2, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                    Calculos.FindPeaksAndValleys(canalValues3, rotinas[r].indexInit, ref rotinas[r].minListCanal3, ref rotinas[r].maxListCanal3, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
 
 
                     //CALCULOS DE LOCALIZACAO DO MELHOR BATIMENTO E DIRECAO
@@ -474,19 +474,19 @@ namespace TelreVex.Model
                     //VERIFICA PICOS DO C1
                     if (Calculos.FindNistagmusOnPeaksAndValleys(Canal1, Times, ref rotinas[r].minListCanal1, ref rotinas[r].maxListCanal1, ref direC1, ref indexC1, ref countC1, ref freqC1, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                     {
-                        maiorVaclC1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, out mediaC1, indexC1, countC1, true);
+                        maiorVaclC1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, ref mediaC1, indexC1, countC1, true);
                     }
 
                     //VERIFICA PICOS DO C2
                     if (Calculos.FindNistagmusOnPeaksAndValleys(Canal2, Times, ref rotinas[r].minListCanal2, ref rotinas[r].maxListCanal2, ref direC2, ref indexC2, ref countC2, ref freqC2, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                     {
-                        maiorVaclC2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, out mediaC2, indexC2, countC2, true);
+                        maiorVaclC2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, ref mediaC2, indexC2, countC2, true);
                     }
 
                     //VERIFICA PICOS DO C3
                     if (Calculos.FindNistagmusOnPeaksAndValleys(Canal3, Times, ref rotinas[r].minListCanal3, ref rotinas[r].maxListCanal3, ref direC3, ref indexC3, ref countC3, ref freqC3, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                     {
-                        maiorVaclC3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, out mediaC3, indexC3, countC3, true);
+                        maiorVaclC3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, ref mediaC3, indexC3, countC3, true);
                     }
 
 
@@ -609,9 +609,9 @@ namespace TelreVex.Model
 
                     if (rotinas[r].contadorMelhorBatimento > 0)
                     {
-                        rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, out rotinas[r].mediaVelocidadeCanal1, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
-                        rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, out rotinas[r].mediaVelocidadeCanal2, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
-                        rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, out rotinas[r].mediaVelocidadeCanal3, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                        rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, ref rotinas[r].mediaVelocidadeCanal1, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                        rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, ref rotinas[r].mediaVelocidadeCanal2, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                        rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, ref rotinas[r].mediaVelocidadeCanal3, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
                     }
 
                     //VERIFICA DIRECAO
@@ -704,9 +704,9 @@ namespace TelreVex.Model
 
                     // The offset is the selection start, so the returned indices are still
                     // absolute.
-                    Calculos.FindPeaksAndValleys(canalValues1, idInicioSelecao, out rotinas[r].minListCanal1, out rotinas[r].maxListCanal1, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
-                    Calculos.FindPeaksAndValleys(canalValues2, idInicioSelecao, out rotinas[r].minListCanal2, out rotinas[r].maxListCanal2, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
-                    Calculos.FindPeaksAndValleys(canalValues3, idInicioSelecao, out rotinas[r].minListCanal3, out rotinas[r].maxListCanal3, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                    Calculos.FindPeaksAndValleys(canalValues1, idInicioSelecao, ref rotinas[r].minListCanal1, ref rotinas[r].maxListCanal1, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                    Calculos.FindPeaksAndValleys(canalValues2, idInicioSelecao, ref rotinas[r].minListCanal2, ref rotinas[r].maxListCanal2, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
+                    Calculos.FindPeaksAndValleys(canalValues3, idInicioSelecao, ref rotinas[r].minListCanal3, ref rotinas[r].maxListCanal3, minDeslocamento, configuracoesCalculos.IntervaloDiscreto);
 
 
                     //CALCULOS DE LOCALIZACAO DO MELHOR BATIMENTO E DIRECAO
@@ -725,19 +725,19 @@ namespace TelreVex.Model
                     //VERIFICA PICOS DO C1
                     if (Calculos.FindNistagmusOnPeaksAndValleys(Canal1, Times, ref rotinas[r].minListCanal1, ref rotinas[r].maxListCanal1, ref direC1, ref indexC1, ref countC1, ref freqC1, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                     {
-                        maiorVaclC1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, out mediaC1, indexC1, countC1, true);
+                        maiorVaclC1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, ref mediaC1, indexC1, countC1, true);
                     }
 
                     //VERIFICA PICOS DO C2
                     if (Calculos.FindNistagmusOnPeaksAndValleys(Canal2, Times, ref rotinas[r].minListCanal2, ref rotinas[r].maxListCanal2, ref direC2, ref indexC2, ref countC2, ref freqC2, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                     {
-                        maiorVaclC2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, out mediaC2, indexC2, countC2, true);
+                        maiorVaclC2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, ref mediaC2, indexC2, countC2, true);
                     }
 
                     //VERIFICA PICOS DO C3
                     if (Calculos.FindNistagmusOnPeaksAndValleys(Canal3, Times, ref rotinas[r].minListCanal3, ref rotinas[r].maxListCanal3, ref direC3, ref indexC3, ref countC3, ref freqC3, configuracoesCalculos.FiltroDesvio, limiteDesvioPadrao))
                     {
-                        maiorVaclC3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, out mediaC3, indexC3, countC3, true);
+                        maiorVaclC3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, ref mediaC3, indexC3, countC3, true);
                     }
 
 
@@ -860,9 +860,9 @@ namespace TelreVex.Model
 
                     if (rotinas[r].contadorMelhorBatimento > 0)
                     {
-                        rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, out rotinas[r].mediaVelocidadeCanal1, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
-                        rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, out rotinas[r].mediaVelocidadeCanal2, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
-                        rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, out rotinas[r].mediaVelocidadeCanal3, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                        rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLNistagmus(Canal1, Times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, ref rotinas[r].mediaVelocidadeCanal1, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                        rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLNistagmus(Canal2, Times, rotinas[r].minListCanal2, rotinas[r].maxListCanal2, ref rotinas[r].mediaVelocidadeCanal2, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
+                        rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLNistagmus(Canal3, Times, rotinas[r].minListCanal3, rotinas[r].maxListCanal3, ref rotinas[r].mediaVelocidadeCanal3, rotinas[r].posicaoInicioMelhorBatimento, rotinas[r].posicaoFimMelhorBatimento);
                     }
 
                     //VERIFICA DIRECAO
@@ -967,9 +967,9 @@ namespace TelreVex.Model
 
                 //VACLs e Médias
 
-                rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLManual(canalValues3, times, rotinas[r].minListCanal3, rotinas[r].maxListCanal1, out rotinas[r].mediaVelocidadeCanal3, out direC3, rotinas[r].indexInit, out freqC3, out countC3, out rotinas[r].posicaoInicioMelhorBatimento, out rotinas[r].posicaoFimMelhorBatimento);
-                rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLManual(canalValues2, times, rotinas[r].minListCanal2, rotinas[r].maxListCanal1, out rotinas[r].mediaVelocidadeCanal2, out direC2, rotinas[r].indexInit, out freqC2, out countC2, out rotinas[r].posicaoInicioMelhorBatimento, out rotinas[r].posicaoFimMelhorBatimento);
-                rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLManual(canalValues1, times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, out rotinas[r].mediaVelocidadeCanal1, out direC1, rotinas[r].indexInit, out freqC1, out countC1, out rotinas[r].posicaoInicioMelhorBatimento, out rotinas[r].posicaoFimMelhorBatimento);
+                rotinas[r].maiorVelocidadeCanal3 = Calculos.CalculaVACLManual(canalValues3, times, rotinas[r].minListCanal3, rotinas[r].maxListCanal1, ref rotinas[r].mediaVelocidadeCanal3, ref direC3, rotinas[r].indexInit, ref freqC3, ref countC3, ref rotinas[r].posicaoInicioMelhorBatimento, ref rotinas[r].posicaoFimMelhorBatimento);
+                rotinas[r].maiorVelocidadeCanal2 = Calculos.CalculaVACLManual(canalValues2, times, rotinas[r].minListCanal2, rotinas[r].maxListCanal1, ref rotinas[r].mediaVelocidadeCanal2, ref direC2, rotinas[r].indexInit, ref freqC2, ref countC2, ref rotinas[r].posicaoInicioMelhorBatimento, ref rotinas[r].posicaoFimMelhorBatimento);
+                rotinas[r].maiorVelocidadeCanal1 = Calculos.CalculaVACLManual(canalValues1, times, rotinas[r].minListCanal1, rotinas[r].maxListCanal1, ref rotinas[r].mediaVelocidadeCanal1, ref direC1, rotinas[r].indexInit, ref freqC1, ref countC1, ref rotinas[r].posicaoInicioMelhorBatimento, ref rotinas[r].posicaoFimMelhorBatimento);
 
                 // Count and frequency are taken from C1 alone. C2 and C3 contribute only
                 // velocities and direction.

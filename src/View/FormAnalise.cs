@@ -1,6 +1,6 @@
 using TelreVex.Controller;
 using TelreVex.Model;
-using TelreVex.Model.RastreioPendular;
+using static TelreVex.Model.RastreioPendular;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

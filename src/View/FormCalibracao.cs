@@ -153,7 +153,7 @@ namespace TelreVex.View
 
             LoadTheme();
             // The avatar image is scaled once to the picture box size.
-            bitmapAvine = new Bitmap(Image.FromFile(pastaPrograma + @"\imagens\AvineCinza2.png"), pcbAvine.Width, pcbAvine.Height);
+            bitmapAvine = new Bitmap(Image.FromFile(System.IO.Path.Combine(pastaPrograma, "imagens", "AvineCinza2.png")), pcbAvine.Width, pcbAvine.Height);
             // Configurações do rodapé
             string nomePaciente = pacientesDAO.GetNomePacientePorId(idPaciente);
             rodape1.SetTextoRodape("Nome: " + nomePaciente);

@@ -70,7 +70,7 @@ namespace TelreVex.View
 
             // The image is scaled once to the picture box size at load, so resizing pcbAvine later
             // will not rescale it.
-            bitmapAvine = new Bitmap(Image.FromFile(pastaPrograma + "\\imagens\\AvineCinza2.png"), pcbAvine.Width, pcbAvine.Height);
+            bitmapAvine = new Bitmap(Image.FromFile(System.IO.Path.Combine(pastaPrograma, "imagens", "AvineCinza2.png")), pcbAvine.Width, pcbAvine.Height);
 
             LoadTheme(); //Aplica o tema no form
 

@@ -50,7 +50,7 @@ namespace TelreVex.View
         {
             // The image is scaled once to the picture box size so that Paint can draw it at (0,0)
             // without stretching.
-            bitmapAvine = new Bitmap(Image.FromFile(Application.StartupPath + @"\imagens\AvineCinza2.png"), pcbAvine.Width, pcbAvine.Height);
+            bitmapAvine = new Bitmap(Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "imagens", "AvineCinza2.png")), pcbAvine.Width, pcbAvine.Height);
 
             LoadTheme();
             CarregaDados();

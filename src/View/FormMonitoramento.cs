@@ -282,7 +282,7 @@ namespace TelreVex.View
             AvineSpeaker.SetOutputToDefaultAudioDevice();   //Seta a saida
             btReconectar.Visible = false;
             btCaloricaGelada.Visible = false;
-            bitmapAvine = new Bitmap(Image.FromFile(pastaPrograma + @"\imagens\AvineCinza2.png"), pcbAvine.Width, pcbAvine.Height);
+            bitmapAvine = new Bitmap(Image.FromFile(System.IO.Path.Combine(pastaPrograma, "imagens", "AvineCinza2.png")), pcbAvine.Width, pcbAvine.Height);
             // If the cold caloric steps already exist, the test goes straight into the list.
             // Otherwise the setup button appears only if a regular caloric is already saved in the
             // exam.

@@ -1,5 +1,5 @@
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.IO;
 using TelreVex.Controller;
 using TelreVex.DAO;
 using TelreVex.Model;

@@ -1,4 +1,4 @@
-using PdfSharp.Drawing;
+using PdfSharpCore.Drawing;
 using TelreVex.Controller;
 using TelreVex.Model;
 using System;
