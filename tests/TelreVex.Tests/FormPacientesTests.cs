@@ -132,18 +132,19 @@ namespace TelreVex.Tests
             {
                 var realizador = Controle<ComboBox>(tela, "comboBoxRealizador");
                 realizador.Text = "Dr " + nome;
-                Clica(tela, "btAddRealizador_Click");
-                Assert.Contains("Dr " + nome, realizador.Items.Cast<string>());
                 Controle<ComboBox>(tela, "comboBoxTipoExame").Text = "E-Hit";
                 var eventos = new List<(int, int, string)>();
                 tela.ExameIniciado += (s, e, idExame, id, tipo) => eventos.Add((idExame, id, tipo));
-                Clica(tela, "btIniciarExame_Click");
+                Clica(tela, "btAddRealizador_Click");
+                bool naLista = realizador.Items.Contains("Dr " + nome);
+                try { Clica(tela, "btIniciarExame_Click"); }
+                finally { Clica(tela, "btRemoveRealizador_Click"); } // puts the setting back
+                Assert.True(naLista);
+                Assert.DoesNotContain("Dr " + nome, realizador.Items.Cast<string>());
 
                 DataRow linha = exames.GetExamesPorIdPaciente(idPaciente).Rows.Cast<DataRow>().Last();
                 Assert.Equal(new[] { ((int)linha["idexame"], idPaciente, "E-Hit") }, eventos);
                 Assert.Equal(("E-Hit", "Dr " + nome), ((string)linha["tipoexame"], (string)linha["realizador"]));
-                Clica(tela, "btRemoveRealizador_Click");
-                Assert.DoesNotContain("Dr " + nome, realizador.Items.Cast<string>());
 
                 Chama(tela, "CarregaExames");
                 Responde(DialogResult.Yes, () => Clica(tela, "btExcluirExame_Click"));
