@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using TelreVex.Controller;
 using TelreVex.DAO;
 using TelreVex.Model;
 using TelreVex.View;
@@ -136,11 +137,12 @@ namespace TelreVex.Tests
                 var eventos = new List<(int, int, string)>();
                 tela.ExameIniciado += (s, e, idExame, id, tipo) => eventos.Add((idExame, id, tipo));
                 Clica(tela, "btAddRealizador_Click");
-                bool naLista = realizador.Items.Contains("Dr " + nome);
+                bool naLista = realizador.Items.Contains("Dr " + nome) && new ConfiguracoesExame().GetRealizadores().Contains("Dr " + nome);
                 try { Clica(tela, "btIniciarExame_Click"); }
                 finally { Clica(tela, "btRemoveRealizador_Click"); } // puts the setting back
                 Assert.True(naLista);
                 Assert.DoesNotContain("Dr " + nome, realizador.Items.Cast<string>());
+                Assert.DoesNotContain("Dr " + nome, new ConfiguracoesExame().GetRealizadores());
 
                 DataRow linha = exames.GetExamesPorIdPaciente(idPaciente).Rows.Cast<DataRow>().Last();
                 Assert.Equal(new[] { ((int)linha["idexame"], idPaciente, "E-Hit") }, eventos);
