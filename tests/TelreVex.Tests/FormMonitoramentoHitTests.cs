@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using TelreVex.Controller;
+using TelreVex.DAO;
+using TelreVex.Model;
+using TelreVex.View;
+using Xunit;
+
+namespace TelreVex.Tests
+{
+    /// <summary>
+    /// The E-Hit recording screen fed by the serial stand-in: the test writes the module's frames (one every
+    /// 5 ms), with the head first held in a plane's window for the 2 s the module needs to choose it.
+    /// </summary>
+    public class FormMonitoramentoHitTests : IDisposable
+    {
+        const BindingFlags Privado = BindingFlags.NonPublic | BindingFlags.Instance;
+        readonly string arquivoQuadros = Path.GetTempFileName();
+        readonly string portaOriginal = AquisicaoSerial.indexPort;
+        readonly ExamesDAO examesDAO = new ExamesDAO();
+        readonly StringBuilder quadros = new StringBuilder();
+        double olhoX, olhoY; //Posição dos olhos em graus
+
+        public void Dispose()
+        {
+            File.Delete(arquivoQuadros);
+            AquisicaoSerial.indexPort = portaOriginal;
+            AquisicaoSerial.calibracaoFinalizada = false;
+            AquisicaoSerial.calibracao.Reset();
+        }
+
+        // The screen's velocities come from the host's clock in whole ms, so a gain read from the frames is
+        // within about 0.1 of the gain written in them (more with the machine busy).
+
+        // Frames with the calibration model of the module at 0.025°/count: electrode 1 = 40·eyeX,
+        // electrodes 2 and 3 = ±20·eyeX + 20·eyeY, gyro = 131·head velocity. The eyes move against the head
+        // with the given gain.
+        void Linhas(int n, Func<int, double> velocidade, bool vertical, double ganho)
+        {
+            for (int k = 0; k < n; k++)
+            {
+                double vx = vertical ? 0 : velocidade(k), vy = vertical ? velocidade(k) : 0;
+                olhoX -= ganho * vx * 0.005;
+                olhoY -= ganho * vy * 0.005;
+                quadros.AppendFormat("{0},{1},{2},{3},{4},0,0,0,0\n", Math.Round(40 * olhoX), Math.Round(20 * olhoX + 20 * olhoY),
+                    Math.Round(-20 * olhoX + 20 * olhoY), Math.Round(131 * vx), Math.Round(131 * vy));
+            }
+        }
+
+        // A head impulse of the given peak (°/s, signed), then a slow return below the trigger, 0.8 s in all.
+        void Impulso(double pico, bool vertical, double ganho)
+        {
+            Linhas(20, k => 0, vertical, ganho);
+            Linhas(30, k => pico * Math.Sin(Math.PI * (k + 1) / 31), vertical, ganho);
+            double retorno = -Enumerable.Range(1, 30).Sum(j => pico * Math.Sin(Math.PI * j / 31)) / 100;
+            Linhas(100, k => retorno, vertical, ganho);
+            Linhas(10, k => 0, vertical, ganho);
+        }
+
+        // Records the frames with the calibration of "Calibração Auto", as the screen is opened after it.
+        FormMonitoramentoHit Grava(int idExame, int idPaciente, int impulsos)
+        {
+            File.WriteAllText(arquivoQuadros, quadros.ToString());
+            AquisicaoSerial.indexPort = arquivoQuadros;
+            AquisicaoSerial.calibracao.SetPadrao();
+
+            var form = new FormMonitoramentoHit(idExame, idPaciente);
+            // The screen's images sit beside the program; under the test runner, beside the tests.
+            typeof(FormMonitoramentoHit).GetField("pastaPrograma", Privado).SetValue(form, AppDomain.CurrentDomain.BaseDirectory);
+            form.Show();
+            Clica(form, "btPlayPause_Click");
+            var relogio = Stopwatch.StartNew();
+            while (Provas(form).Values.Sum(p => p.hits.Count) < impulsos && relogio.ElapsedMilliseconds < 15000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Clica(form, "btPlayPause_Click");
+            return form;
+        }
+
+        static void Clica(Form form, string handler) => typeof(FormMonitoramentoHit).GetMethod(handler, Privado).Invoke(form, new object[] { form, EventArgs.Empty });
+
+        static Dictionary<string, ProvaHit> Provas(Form form) => (Dictionary<string, ProvaHit>)typeof(FormMonitoramentoHit).GetField("provasHit", Privado).GetValue(form);
+
+        // A patient and an E-Hit exam of its own.
+        (int, int) NovoExame()
+        {
+            var pacientes = new PacientesDAO();
+            string nome = "Paciente E-Hit " + Guid.NewGuid().ToString("N");
+            pacientes.InserirPaciente(new Paciente { Nome = nome, DataNascimento = new DateTime(1970, 1, 1), Sexo = 'M', DataCadastro = DateTime.Today });
+            int idPaciente = (int)pacientes.GetPacientesComFiltro(nome).Rows[0]["idpaciente"];
+            examesDAO.InserirExame(new Exame { IdPaciente = idPaciente, DataExame = DateTime.Today, TipoExame = "E-Hit" });
+            return ((int)examesDAO.GetExamesPorIdPaciente(idPaciente).Rows[0]["idexame"], idPaciente);
+        }
+
+        [Fact]
+        public void ImpulsosLateraisSaoClassificadosFiltradosESalvos()
+        {
+            var (idExame, idPaciente) = NovoExame();
+            Linhas(50, k => -108, true, 0);  //cabeça inclinada 27° para baixo: janela Lateral
+            Linhas(530, k => 0, true, 0);
+            Impulso(200, false, 1.0);        //Lateral Direito
+            Impulso(-200, false, 0.8);       //Lateral Esquerdo
+            Impulso(-180, false, 0.6);
+            Impulso(100, false, 1.0);        //abaixo da faixa lateral (130 a 250): rejeitado
+            Impulso(-150, false, 0.5);
+            Linhas(50, k => 108, true, 0);
+
+            var form = Grava(idExame, idPaciente, 4);
+            var salvos = examesDAO.GetProvasHitPorIdExameIdPaciente(idExame, idPaciente);
+            Clica(form, "btRejeitarUltimo_Click");
+            form.Close();
+            var finais = examesDAO.GetProvasHitPorIdExameIdPaciente(idExame, idPaciente);
+
+            // Saved on Pause, one row a canal; each impulse in its window, the head peak about 75 ms after the onset at 70 ms.
+            Assert.Equal(new[] { "Lateral Direito", "Lateral Esquerdo" }, salvos.Keys.OrderBy(k => k));
+            Assert.Single(salvos["Lateral Direito"].hits);
+            Assert.Equal(3, salvos["Lateral Esquerdo"].hits.Count);
+            Assert.InRange(salvos["Lateral Esquerdo"].ganhoMedio, 0.53, 0.73);
+            SinalHit hit = salvos["Lateral Esquerdo"].hits[0];
+            Assert.InRange(hit.velocidadesHead[hit.indexMaxHead], -200, -190);
+            Assert.InRange(hit.times[hit.indexMaxHead], 135, 165);
+            Assert.Equal(0, hit.indexCorretivaResultante);
+
+            // The last impulse rejected: its row replaced at closing, the new asymmetry also written to the other side's row.
+            double esquerdo = finais["Lateral Esquerdo"].ganhoMedio, direito = finais["Lateral Direito"].ganhoMedio;
+            Assert.Equal(2, finais["Lateral Esquerdo"].hits.Count);
+            Assert.InRange(esquerdo, 0.6, 0.8);
+            Assert.InRange(direito, 0.85, 1.15);
+            Assert.InRange(finais["Lateral Esquerdo"].assimetriaMedia, 98 - 100 * esquerdo / direito, 102 - 100 * esquerdo / direito);
+            Assert.Equal(finais["Lateral Esquerdo"].assimetriaMedia, finais["Lateral Direito"].assimetriaMedia);
+        }
+
+        [Fact]
+        public void ImpulsosVerticaisUsamOEixoEAFaixaDoPlano()
+        {
+            var (idExame, idPaciente) = NovoExame();
+            Linhas(50, k => 168, false, 0);  //cabeça virada 42° à direita: janela AePd
+            Linhas(530, k => 0, false, 0);
+            Impulso(-120, true, 0.9);        //Anterior Esquerdo, na faixa anterior/posterior (100 a 200)
+            Impulso(230, true, 0.9);         //Posterior Direito acima da faixa: rejeitado
+            Impulso(180, true, 0.7);
+            Linhas(50, k => -168, false, 0);
+
+            var form = Grava(idExame, idPaciente, 2);
+            form.Close();
+            var salvos = examesDAO.GetProvasHitPorIdExameIdPaciente(idExame, idPaciente);
+
+            Assert.Equal(new[] { "Anterior Esquerdo", "Posterior Direito" }, salvos.Keys.OrderBy(k => k));
+            Assert.Single(salvos["Posterior Direito"].hits);
+            Assert.InRange(salvos["Anterior Esquerdo"].ganhoMedio, 0.78, 1.02);
+            Assert.InRange(salvos["Posterior Direito"].ganhoMedio, 0.58, 0.82);
+        }
+    }
+}
