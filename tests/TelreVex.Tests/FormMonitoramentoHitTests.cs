@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -18,11 +17,12 @@ namespace TelreVex.Tests
 {
     /// <summary>
     /// The E-Hit recording screen fed by the serial stand-in: the test writes the module's frames (one every
-    /// 5 ms), with the head first held in a plane's window for the 2 s the module needs to choose it.
+    /// 5 ms), with the head first held in a plane's window for the 2 s the module needs to choose it. The
+    /// screen's velocities come from the host's clock in whole ms, so a gain read from the frames is within
+    /// about 0.1 of the gain written in them (more with the machine busy).
     /// </summary>
     public class FormMonitoramentoHitTests : IDisposable
     {
-        const BindingFlags Privado = BindingFlags.NonPublic | BindingFlags.Instance;
         readonly string arquivoQuadros = Path.GetTempFileName();
         readonly string portaOriginal = AquisicaoSerial.indexPort;
         readonly ExamesDAO examesDAO = new ExamesDAO();
@@ -37,31 +37,31 @@ namespace TelreVex.Tests
             AquisicaoSerial.calibracao.Reset();
         }
 
-        // The screen's velocities come from the host's clock in whole ms, so a gain read from the frames is
-        // within about 0.1 of the gain written in them (more with the machine busy).
-
         // Frames with the calibration model of the module at 0.025°/count: electrode 1 = 40·eyeX,
         // electrodes 2 and 3 = ±20·eyeX + 20·eyeY, gyro = 131·head velocity. The eyes move against the head
-        // with the given gain.
-        void Linhas(int n, Func<int, double> velocidade, bool vertical, double ganho)
+        // with the given gain, plus a saccade of the given degrees a line.
+        void Linhas(int n, Func<int, double> velocidade, bool vertical, double ganho, double sacada = 0)
         {
             for (int k = 0; k < n; k++)
             {
                 double vx = vertical ? 0 : velocidade(k), vy = vertical ? velocidade(k) : 0;
-                olhoX -= ganho * vx * 0.005;
-                olhoY -= ganho * vy * 0.005;
+                olhoX -= ganho * vx * 0.005 + (vertical ? 0 : sacada);
+                olhoY -= ganho * vy * 0.005 + (vertical ? sacada : 0);
                 quadros.AppendFormat("{0},{1},{2},{3},{4},0,0,0,0\n", Math.Round(40 * olhoX), Math.Round(20 * olhoX + 20 * olhoY),
                     Math.Round(-20 * olhoX + 20 * olhoY), Math.Round(131 * vx), Math.Round(131 * vy));
             }
         }
 
-        // A head impulse of the given peak (°/s, signed), then a slow return below the trigger, 0.8 s in all.
-        void Impulso(double pico, bool vertical, double ganho)
+        // A head impulse of the given peak (°/s, signed), then a slow return below the trigger, 0.8 s in all;
+        // a corrective saccade of the given degrees starts 100 ms after the impulse, lasting 40 ms.
+        void Impulso(double pico, bool vertical, double ganho, double sacada = 0)
         {
             Linhas(20, k => 0, vertical, ganho);
             Linhas(30, k => pico * Math.Sin(Math.PI * (k + 1) / 31), vertical, ganho);
             double retorno = -Enumerable.Range(1, 30).Sum(j => pico * Math.Sin(Math.PI * j / 31)) / 100;
-            Linhas(100, k => retorno, vertical, ganho);
+            Linhas(20, k => retorno, vertical, ganho);
+            Linhas(8, k => retorno, vertical, ganho, Math.Sign(pico) * sacada / 8);
+            Linhas(72, k => retorno, vertical, ganho);
             Linhas(10, k => 0, vertical, ganho);
         }
 
@@ -74,22 +74,18 @@ namespace TelreVex.Tests
 
             var form = new FormMonitoramentoHit(idExame, idPaciente);
             // The screen's images sit beside the program; under the test runner, beside the tests.
-            typeof(FormMonitoramentoHit).GetField("pastaPrograma", Privado).SetValue(form, AppDomain.CurrentDomain.BaseDirectory);
+            typeof(FormMonitoramentoHit).GetField("pastaPrograma", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, AppDomain.CurrentDomain.BaseDirectory);
             form.Show();
-            Clica(form, "btPlayPause_Click");
+            Telas.Clica(form, "btPlayPause_Click");
             var relogio = Stopwatch.StartNew();
-            while (Provas(form).Values.Sum(p => p.hits.Count) < impulsos && relogio.ElapsedMilliseconds < 15000)
+            while (Telas.Campo<Dictionary<string, ProvaHit>>(form, "provasHit").Values.Sum(p => p.hits.Count) < impulsos && relogio.ElapsedMilliseconds < 15000)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            Clica(form, "btPlayPause_Click");
+            Telas.Clica(form, "btPlayPause_Click");
             return form;
         }
-
-        static void Clica(Form form, string handler) => typeof(FormMonitoramentoHit).GetMethod(handler, Privado).Invoke(form, new object[] { form, EventArgs.Empty });
-
-        static Dictionary<string, ProvaHit> Provas(Form form) => (Dictionary<string, ProvaHit>)typeof(FormMonitoramentoHit).GetField("provasHit", Privado).GetValue(form);
 
         // A patient and an E-Hit exam of its own.
         (int, int) NovoExame()
@@ -117,7 +113,7 @@ namespace TelreVex.Tests
 
             var form = Grava(idExame, idPaciente, 4);
             var salvos = examesDAO.GetProvasHitPorIdExameIdPaciente(idExame, idPaciente);
-            Clica(form, "btRejeitarUltimo_Click");
+            Telas.Clica(form, "btRejeitarUltimo_Click");
             form.Close();
             var finais = examesDAO.GetProvasHitPorIdExameIdPaciente(idExame, idPaciente);
 
@@ -148,7 +144,7 @@ namespace TelreVex.Tests
             Linhas(530, k => 0, false, 0);
             Impulso(-120, true, 0.9);        //Anterior Esquerdo, na faixa anterior/posterior (100 a 200)
             Impulso(230, true, 0.9);         //Posterior Direito acima da faixa: rejeitado
-            Impulso(180, true, 0.7);
+            Impulso(180, true, 0.7, 5);      //com sácada corretiva de 5° (pico a ~270 ms do início)
             Linhas(50, k => -168, false, 0);
 
             var form = Grava(idExame, idPaciente, 2);
@@ -159,6 +155,10 @@ namespace TelreVex.Tests
             Assert.Single(salvos["Posterior Direito"].hits);
             Assert.InRange(salvos["Anterior Esquerdo"].ganhoMedio, 0.78, 1.02);
             Assert.InRange(salvos["Posterior Direito"].ganhoMedio, 0.58, 0.82);
+            Assert.Equal(0, salvos["Anterior Esquerdo"].quantidadeSacadas);
+            Assert.Equal(1, salvos["Posterior Direito"].quantidadeSacadas);
+            Assert.InRange(salvos["Posterior Direito"].latenciaMediaSacadas, 245, 295);
+            Assert.InRange(salvos["Posterior Direito"].velocidadeMediaSacadas, 75, 125);
         }
     }
 }
