@@ -447,7 +447,7 @@ namespace TelreVex.Controller
                                     // stays consistent.
                                     if (i == indexSinal)
                                     {
-                                        if (!(hits[canal][i].indexCorretivasOlhoEsq != 0 && i > (hits[canal][i].indexCorretivasOlhoEsq - 22) && i < (hits[canal][i].indexCorretivasOlhoEsq + 22)))
+                                        if (!(hits[canal][i].indexCorretivasOlhoEsq != 0 && j > (hits[canal][i].indexCorretivasOlhoEsq - 22) && j < (hits[canal][i].indexCorretivasOlhoEsq + 22)))
                                         {
                                             e.Graphics.DrawLine(Pens.Orange, point7, point1);
                                         }
@@ -470,7 +470,7 @@ namespace TelreVex.Controller
                                     point1.Y = Height - sizeOlhoEsq;
                                     if (i == indexSinal)
                                     {
-                                        if (!(hits[canal][i].indexCorretivasOlhoDir != 0 && i > (hits[canal][i].indexCorretivasOlhoDir - 22) && i < (hits[canal][i].indexCorretivasOlhoDir + 22)))
+                                        if (!(hits[canal][i].indexCorretivasOlhoDir != 0 && j > (hits[canal][i].indexCorretivasOlhoDir - 22) && j < (hits[canal][i].indexCorretivasOlhoDir + 22)))
                                         {                                           
                                             e.Graphics.DrawLine(Pens.OrangeRed, point8, point1);
                                         }
@@ -517,7 +517,7 @@ namespace TelreVex.Controller
                                     // the corrective span.
                                     if (i == indexSinal)
                                     {
-                                        if (!(hits[canal][i].indexCorretivaResultante != 0 && i > (hits[canal][i].indexCorretivaResultante - 22) && i < (hits[canal][i].indexCorretivaResultante + 22)))
+                                        if (!(hits[canal][i].indexCorretivaResultante != 0 && j > (hits[canal][i].indexCorretivaResultante - 22) && j < (hits[canal][i].indexCorretivaResultante + 22)))
                                         {
                                             e.Graphics.DrawLine(Pens.White, point3, point1);
                                         }

@@ -306,7 +306,7 @@ namespace TelreVex.Controller
                                         // a time of 600 reaches the right edge. For example, with
                                         // Width 620 a time of 300 gives 20 + 0.5 * 600 = 320.
                                         // Every curve shares this scale.
-                                        ponto.X = (float)(DESLOCAMENTO_GRAFICO + (float)(hits[canal][a].times[i] / 600) * (Width - DESLOCAMENTO_GRAFICO));
+                                        ponto.X = (float)(DESLOCAMENTO_GRAFICO + (float)(hits[canal][a].times[i] / 600f) * (Width - DESLOCAMENTO_GRAFICO));
                                         // Mirroring flips the curve about mid-height (y =
                                         // valorAjustado instead of Height - valorAjustado). This
                                         // applies only to Lateral Direito and the Posterior canals
@@ -356,7 +356,7 @@ namespace TelreVex.Controller
                                         float percVelAtual = (velAtual - minValue) / variacao;
                                         float valorAjustado = (percVelAtual * Height);
 
-                                        ponto.X = DESLOCAMENTO_GRAFICO + (float)((hits[canal][a].times[i]) / 600) * (Width - DESLOCAMENTO_GRAFICO);
+                                        ponto.X = DESLOCAMENTO_GRAFICO + (float)((hits[canal][a].times[i]) / 600f) * (Width - DESLOCAMENTO_GRAFICO);
                                         if (((string.Equals(canal, "Lateral Direito")) || (string.Equals(canal, "Posterior Direito")) || (string.Equals(canal, "Posterior Esquerdo"))) && espelho)
                                             ponto.Y = (valorAjustado);
                                         else
@@ -388,7 +388,7 @@ namespace TelreVex.Controller
                                     float percVelAtual = (velAtual - minValue) / variacao;
                                     float valorAjustado = (percVelAtual * Height);
 
-                                    ponto.X = 20 + (float)((hits[canal][a].times[i]) / 600) * (Width - DESLOCAMENTO_GRAFICO);
+                                    ponto.X = 20 + (float)((hits[canal][a].times[i]) / 600f) * (Width - DESLOCAMENTO_GRAFICO);
                                     // The head curve mirrors for a different canal set (Lateral
                                     // Esquerdo and the Anterior canals) than the eye and combined
                                     // curves, which mirror for Lateral Direito and the Posterior
@@ -422,7 +422,7 @@ namespace TelreVex.Controller
                                         float percVelAtual = (velAtual - minValue) / variacao;
                                         float valorAjustado = (percVelAtual * Height);
 
-                                        ponto.X = (float)(DESLOCAMENTO_GRAFICO + (float)(hits[canal][a].times[i] / 600) * (Width - DESLOCAMENTO_GRAFICO));
+                                        ponto.X = (float)(DESLOCAMENTO_GRAFICO + (float)(hits[canal][a].times[i] / 600f) * (Width - DESLOCAMENTO_GRAFICO));
                                         if (((string.Equals(canal, "Lateral Direito")) || (string.Equals(canal, "Posterior Direito")) || (string.Equals(canal, "Posterior Esquerdo"))) && espelho)
                                             ponto.Y = (valorAjustado);
                                         else
