@@ -171,9 +171,11 @@ namespace TelreVex.View
             float cabeca = vertical ? dataHit.velocidadeCabeca.Y : dataHit.velocidadeCabeca.X;
             float olhos = vertical ? dataHit.velocidadeResultante.Y : dataHit.velocidadeResultante.X;
 
-            string canalAtualizado = canalImpulso;
+            string canal = canalImpulso;
+
+            // Os controles são redesenhados na thread da tela
             graphControlHit1.AddValue(vertical ? dataHit.posicaoResultante.Y : dataHit.posicaoResultante.X, vertical ? dataHit.posicaoCabeca.Y : dataHit.posicaoCabeca.X);
-            this.BeginInvoke(new MethodInvoker(() => identificadorDinamicoHit1.AddValores(olhos, cabeca, canalAtualizado)));
+            this.BeginInvoke(new MethodInvoker(() => identificadorDinamicoHit1.AddValores(olhos, cabeca, canal)));
 
             tempos.Add(dataHit.now);
             velocidadesCabeca.Add(cabeca);
@@ -207,13 +209,12 @@ namespace TelreVex.View
                     inicioJanela = tempos[inicio] - TEMPO_INICIO;
                     sentidoImpulso = Math.Sign(cabeca);
                     canalImpulso = Canal(aquisicaoSerial1.provaSelected, cabeca);
-                    identificadorDinamicoHit1.ResetaSinal();
+                    this.BeginInvoke(new MethodInvoker(identificadorDinamicoHit1.ResetaSinal));
                 }
             }
             else if (dataHit.now - inicioJanela >= TEMPO_JANELA)
             {
                 SinalHit sinal = MontaSinal();
-                string canal = canalImpulso;
                 inicioJanela = -1;
                 this.BeginInvoke(new MethodInvoker(() => RegistraSinal(sinal, canal)));
             }
@@ -225,7 +226,7 @@ namespace TelreVex.View
             SinalHit sinal = new SinalHit();
             for (int i = 0; i < tempos.Count && sinal.times.Count < MAX_AMOSTRAS; i++)
             {
-                if (tempos[i] >= inicioJanela)
+                if (tempos[i] >= inicioJanela && tempos[i] < inicioJanela + TEMPO_JANELA)
                 {
                     sinal.times.Add((int)(tempos[i] - inicioJanela));
                     sinal.velocidadesHead.Add(velocidadesCabeca[i]);
@@ -686,35 +687,10 @@ namespace TelreVex.View
         }
         #endregion
 
-        //Gera um retângulo com as bordas arredondadas
-        public GraphicsPath RoundedRect(Rectangle bounds, int radius)
-        {
-            int diametro = radius * 2;
-            Size tamanho = new Size(diametro, diametro);
-            Rectangle arco = new Rectangle(bounds.Location, tamanho);
-            GraphicsPath path = new GraphicsPath();
-
-            if (radius == 0)
-            {
-                path.AddRectangle(bounds);
-                return path;
-            }
-
-            path.AddArc(arco, 180, 90);
-            arco.X = bounds.Right - diametro;
-            path.AddArc(arco, 270, 90);
-            arco.Y = bounds.Bottom - diametro;
-            path.AddArc(arco, 0, 90);
-            arco.X = bounds.Left;
-            path.AddArc(arco, 90, 90);
-            path.CloseFigure();
-            return path;
-        }
-
         private void panelParentAvine_Paint(object sender, PaintEventArgs e)
         {
             Rectangle bounds = new Rectangle(new Point(1, 1), new Size(panelParentAvine.Width - 2, panelParentAvine.Height - 2));
-            e.Graphics.FillPath(new SolidBrush(Color.FromArgb(78, 78, 98)), RoundedRect(bounds, 12));
+            e.Graphics.FillPath(new SolidBrush(Color.FromArgb(78, 78, 98)), hitCounter1.RoundedRect(bounds, 12));
         }
     }
 }
