@@ -192,7 +192,7 @@ namespace TelreVex.View
                     // Delta is the sample spacing in seconds, because times are in milliseconds.
                     // Positions are the running sum of velocity × delta. For example, 100 deg/s
                     // over a 4 ms step adds 0.4 to the coordinate.
-                    double delta = Math.Abs(provasHit[canalAtual].hits[i].times[j + 1] - provasHit[canalAtual].hits[i].times[j]) / 1000;
+                    double delta = Math.Abs(provasHit[canalAtual].hits[i].times[j + 1] - provasHit[canalAtual].hits[i].times[j]) / 1000.0;
                     // For lateral tests the motion is horizontal, so only X accumulates and Y is
                     // fixed at ±30. The left-eye velocity is negated here but the right-eye
                     // velocity is not.
