@@ -9,8 +9,6 @@ namespace TelreVex.Tests
 {
     public class FormConsultorioTests
     {
-        public FormConsultorioTests() => ConfiguracaoRecarregavel.Instala();
-
         [Fact]
         public void DadosSalvosPeloBotaoDasConfiguracoesVaoParaOProximoConsultorio()
         {

@@ -8,8 +8,6 @@ namespace TelreVex.Tests
 {
     public class FormSetSerialNumberTests
     {
-        public FormSetSerialNumberTests() => ConfiguracaoRecarregavel.Instala();
-
         [Fact]
         public void SerialEmBrancoERecusadoEDepoisSalvoComYes()
         {

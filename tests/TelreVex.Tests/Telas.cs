@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
-using System.Configuration.Internal;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -56,31 +54,5 @@ namespace TelreVex.Tests
         public static Form Mensagem() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm");
 
         public static T Aberta<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
-    }
-
-    /// <summary>
-    /// Mono's client configuration system ignores ConfigurationManager.RefreshSection (its
-    /// RefreshConfig is empty), so a setting the program saves is never read back until restart.
-    /// Installed by the tests that read settings back, this wrapper makes RefreshSection drop
-    /// Mono's cached file, as .NET Framework does.
-    /// </summary>
-    sealed class ConfiguracaoRecarregavel : IInternalConfigSystem
-    {
-        readonly IInternalConfigSystem mono;
-
-        ConfiguracaoRecarregavel(IInternalConfigSystem mono) { this.mono = mono; }
-
-        public static void Instala()
-        {
-            var campo = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-            if (campo != null && !(campo.GetValue(null) is ConfiguracaoRecarregavel))
-                campo.SetValue(null, new ConfiguracaoRecarregavel((IInternalConfigSystem)campo.GetValue(null)));
-        }
-
-        public object GetSection(string configKey) => mono.GetSection(configKey);
-
-        public void RefreshConfig(string sectionName) => mono.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(mono, null);
-
-        public bool SupportsUserConfig => mono.SupportsUserConfig;
     }
 }
