@@ -63,7 +63,7 @@ namespace TelreVex.Controller
             try
             {
                 string commentsString = ConfigurationManager.AppSettings["Comentarios"];
-                if (!commentsString.Contains(titulo))
+                if (!GetTituloComentariosFinais().Contains(titulo))
                     commentsString += titulo + ";";
                 else
                     return false;
@@ -91,7 +91,7 @@ namespace TelreVex.Controller
                     List<string> titleCommentsDescricaoString = commentsString.Split(';').ToList<string>();
                     for (int i = 0; i < titleCommentsDescricaoString.Count; i++)
                     {
-                        if (titleCommentsDescricaoString[i].Contains(titulo))
+                        if (string.Equals(titleCommentsDescricaoString[i].Split('$')[0], titulo))
                         {
                             titleCommentsDescricaoString[i] = titleCommentsDescricaoString[i].Split('$').ToList<string>()[0];
                             titleCommentsDescricaoString[i] += "$" + descricao;
