@@ -28,35 +28,8 @@ namespace TelreVex.Tests
             painel.Show();
             tela.Show();
             tela.Disposed += (s, e) => painel.Dispose();
-            Controle<TextBox>(tela, "txtBoxBusca").Text = busca;
+            Telas.Campo<TextBox>(tela, "txtBoxBusca").Text = busca;
             return tela;
-        }
-
-        static T Controle<T>(Form tela, string nome) => (T)tela.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tela);
-
-        static void Chama(Form tela, string metodo, params object[] args) =>
-            tela.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, args);
-
-        static void Clica(Form tela, string handler) => Chama(tela, handler, null, EventArgs.Empty);
-
-        // Answers every message box the action shows and returns their titles, so no modal box blocks a test.
-        static List<string> Responde(DialogResult resposta, Action acao)
-        {
-            var titulos = new List<string>();
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form caixa in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.DialogResult == DialogResult.None).ToList())
-                    {
-                        titulos.Add(caixa.Text);
-                        caixa.DialogResult = resposta;
-                    }
-                };
-                timer.Start();
-                acao();
-            }
-            return titulos;
         }
 
         int NovoPaciente(string nome, DateTime cadastro)
@@ -79,26 +52,26 @@ namespace TelreVex.Tests
             int idAntigo = NovoPaciente(prefixo + " Antigo", new DateTime(2020, 1, 2));
             using (FormPacientes tela = AbreTela(""))
             {
-                Controle<TextBox>(tela, "txtBoxNome").Text = prefixo + " Novo";
-                Controle<DateTimePicker>(tela, "dateTimePickerNascimento").Value = new DateTime(1990, 7, 8);
-                Controle<ComboBox>(tela, "comboBoxSexo").Text = "F";
-                Controle<NumericUpDown>(tela, "numericUpDownPeso").Value = 70;
-                Controle<TextBox>(tela, "txtBoxHistoriaClinica").Text = "Vertigem";
-                Clica(tela, "btCadastrar_Click");
+                Telas.Campo<TextBox>(tela, "txtBoxNome").Text = prefixo + " Novo";
+                Telas.Campo<DateTimePicker>(tela, "dateTimePickerNascimento").Value = new DateTime(1990, 7, 8);
+                Telas.Campo<ComboBox>(tela, "comboBoxSexo").Text = "F";
+                Telas.Campo<NumericUpDown>(tela, "numericUpDownPeso").Value = 70;
+                Telas.Campo<TextBox>(tela, "txtBoxHistoriaClinica").Text = "Vertigem";
+                Telas.Clica(tela, "btCadastrar_Click");
                 Paciente novo = pacientes.GetPacientePorId((int)pacientes.GetPacientesComFiltro(prefixo + " Novo").Rows[0]["idpaciente"]);
                 Assert.Equal((new DateTime(1990, 7, 8), 'F', 70f, "Vertigem", DateTime.Today), (novo.DataNascimento, novo.Sexo, novo.Peso, novo.HistoriaClinica, novo.DataCadastro));
 
-                Controle<TextBox>(tela, "txtBoxBusca").Text = prefixo;
-                var grade = Controle<DataGridView>(tela, "dataGridViewPacientes");
+                Telas.Campo<TextBox>(tela, "txtBoxBusca").Text = prefixo;
+                var grade = Telas.Campo<DataGridView>(tela, "dataGridViewPacientes");
                 Assert.Equal(new[] { idAntigo, novo.Id }, grade.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Cells[0].Value));
-                Assert.Equal(prefixo + " Antigo", Controle<TextBox>(tela, "txtBoxNome").Text);
+                Assert.Equal(prefixo + " Antigo", Telas.Campo<TextBox>(tela, "txtBoxNome").Text);
 
-                Controle<TextBox>(tela, "txtBoxTelefone").Text = "5551234";
-                Clica(tela, "btSalvar_Click");
+                Telas.Campo<TextBox>(tela, "txtBoxTelefone").Text = "5551234";
+                Telas.Clica(tela, "btSalvar_Click");
                 Paciente editado = pacientes.GetPacientePorId(idAntigo);
                 Assert.Equal(("5551234", new DateTime(2020, 1, 2)), (editado.Telefone, editado.DataCadastro));
 
-                Assert.Equal(new[] { "Atenção" }, Responde(DialogResult.Yes, () => Clica(tela, "btExcluirPaciente_Click")));
+                Assert.Equal(new[] { "Atenção" }, Telas.Responde(DialogResult.Yes, () => Telas.Clica(tela, "btExcluirPaciente_Click")));
                 Assert.Equal(0, pacientes.GetPacientesComFiltro(prefixo + " Antigo").Rows.Count);
                 Assert.Equal(1, grade.Rows.Count);
             }
@@ -111,14 +84,14 @@ namespace TelreVex.Tests
             int id = NovoPaciente(nome, DateTime.Today);
             using (FormPacientes tela = AbreTela(nome))
             {
-                Controle<TextBox>(tela, "txtBoxNome").Text = "  ";
-                Controle<TextBox>(tela, "txtBoxCpf").Text = nome;
-                Assert.Equal(new[] { "Atenção" }, Responde(DialogResult.OK, () => Clica(tela, "btCadastrar_Click")));
-                Assert.Equal(new[] { "Atenção" }, Responde(DialogResult.OK, () => Clica(tela, "btSalvar_Click")));
+                Telas.Campo<TextBox>(tela, "txtBoxNome").Text = "  ";
+                Telas.Campo<TextBox>(tela, "txtBoxCpf").Text = nome;
+                Assert.Equal(new[] { "Atenção" }, Telas.Responde(DialogResult.OK, () => Telas.Clica(tela, "btCadastrar_Click")));
+                Assert.Equal(new[] { "Atenção" }, Telas.Responde(DialogResult.OK, () => Telas.Clica(tela, "btSalvar_Click")));
                 Assert.DoesNotContain(pacientes.GetPacientes().Rows.Cast<DataRow>(), r => Equals(r["cpf"], nome));
                 Assert.Equal(nome, pacientes.GetPacientePorId(id).Nome);
 
-                Responde(DialogResult.No, () => Clica(tela, "btExcluirPaciente_Click"));
+                Telas.Responde(DialogResult.No, () => Telas.Clica(tela, "btExcluirPaciente_Click"));
                 Assert.Equal(1, pacientes.GetPacientesComFiltro(nome).Rows.Count);
             }
         }
@@ -131,15 +104,15 @@ namespace TelreVex.Tests
             NovoExame(idPaciente, "Aldara");
             using (FormPacientes tela = AbreTela(nome))
             {
-                var realizador = Controle<ComboBox>(tela, "comboBoxRealizador");
+                var realizador = Telas.Campo<ComboBox>(tela, "comboBoxRealizador");
                 realizador.Text = "Dr " + nome;
-                Controle<ComboBox>(tela, "comboBoxTipoExame").Text = "E-Hit";
+                Telas.Campo<ComboBox>(tela, "comboBoxTipoExame").Text = "E-Hit";
                 var eventos = new List<(int, int, string)>();
                 tela.ExameIniciado += (s, e, idExame, id, tipo) => eventos.Add((idExame, id, tipo));
-                Clica(tela, "btAddRealizador_Click");
+                Telas.Clica(tela, "btAddRealizador_Click");
                 bool naLista = realizador.Items.Contains("Dr " + nome) && new ConfiguracoesExame().GetRealizadores().Contains("Dr " + nome);
-                try { Clica(tela, "btIniciarExame_Click"); }
-                finally { Clica(tela, "btRemoveRealizador_Click"); } // puts the setting back
+                try { Telas.Clica(tela, "btIniciarExame_Click"); }
+                finally { Telas.Clica(tela, "btRemoveRealizador_Click"); } // puts the setting back
                 Assert.True(naLista);
                 Assert.DoesNotContain("Dr " + nome, realizador.Items.Cast<string>());
                 Assert.DoesNotContain("Dr " + nome, new ConfiguracoesExame().GetRealizadores());
@@ -148,8 +121,8 @@ namespace TelreVex.Tests
                 Assert.Equal(new[] { ((int)linha["idexame"], idPaciente, "E-Hit") }, eventos);
                 Assert.Equal(("E-Hit", "Dr " + nome), ((string)linha["tipoexame"], (string)linha["realizador"]));
 
-                Chama(tela, "CarregaExames");
-                Responde(DialogResult.Yes, () => Clica(tela, "btExcluirExame_Click"));
+                Telas.Chama(tela, "CarregaExames");
+                Telas.Responde(DialogResult.Yes, () => Telas.Clica(tela, "btExcluirExame_Click"));
                 Assert.Equal(new[] { linha["idexame"] }, exames.GetExamesPorIdPaciente(idPaciente).Rows.Cast<DataRow>().Select(r => r["idexame"]));
             }
         }
@@ -162,15 +135,15 @@ namespace TelreVex.Tests
             NovoExame(idPaciente, "E-Hit");
             using (FormPacientes tela = AbreTela(nome))
             {
-                Assert.Equal(new[] { "Atenção" }, Responde(DialogResult.OK, () => Clica(tela, "btExportar_Click")));
-                Responde(DialogResult.No, () => Clica(tela, "btExcluirExame_Click"));
+                Assert.Equal(new[] { "Atenção" }, Telas.Responde(DialogResult.OK, () => Telas.Clica(tela, "btExportar_Click")));
+                Telas.Responde(DialogResult.No, () => Telas.Clica(tela, "btExcluirExame_Click"));
                 Assert.Equal(1, exames.GetExamesPorIdPaciente(idPaciente).Rows.Count);
 
                 // The patient row is gone, so the exam insert fails.
                 pacientes.DeletarPaciente(idPaciente);
                 bool iniciado = false;
                 tela.ExameIniciado += (s, e, idExame, id, tipo) => iniciado = true;
-                Assert.Equal(new[] { "Atenção" }, Responde(DialogResult.OK, () => Clica(tela, "btIniciarExame_Click")));
+                Assert.Equal(new[] { "Atenção" }, Telas.Responde(DialogResult.OK, () => Telas.Clica(tela, "btIniciarExame_Click")));
                 Assert.False(iniciado);
             }
         }
@@ -189,19 +162,19 @@ namespace TelreVex.Tests
                 var eventos = new List<object>();
                 tela.ViewIniciada += (s, e, ie, ip, tipo) => eventos.Add((ie, ip, tipo));
                 tela.AbreRelatorio += (s, e, tipo, ip, ie) => eventos.Add((tipo, ip, ie));
-                Clica(tela, "btVisualizar_Click");
-                Clica(tela, "btRelatorio_Click");
+                Telas.Clica(tela, "btVisualizar_Click");
+                Telas.Clica(tela, "btRelatorio_Click");
                 Assert.Equal(new object[] { (idExame, idPaciente, "Aldara"), ("Aldara", idPaciente, idExame) }, eventos);
 
-                Assert.Equal(new[] { "Informação" }, Responde(DialogResult.OK, () => Chama(tela, "ExportaExame", idExame, arquivo)));
+                Assert.Equal(new[] { "Informação" }, Telas.Responde(DialogResult.OK, () => Telas.Chama(tela, "ExportaExame", idExame, arquivo)));
             }
             using (var visualizador = new FormVisualizador(arquivo))
             {
-                Responde(DialogResult.OK, () => Chama(visualizador, "LeituraExame"));
-                var prova = ((IEnumerable)Controle<object>(visualizador, "provas")).Cast<Prova>().Single();
+                Telas.Responde(DialogResult.OK, () => Telas.Chama(visualizador, "LeituraExame"));
+                var prova = ((IEnumerable)Telas.Campo<object>(visualizador, "provas")).Cast<Prova>().Single();
                 Assert.Equal("Movimentos Sacádicos", prova.Text);
                 Assert.Equal(canal, prova.Canal1);
-                Assert.Contains("Gênero: F", Controle<string>(visualizador, "nome"));
+                Assert.Contains("Gênero: F", Telas.Campo<string>(visualizador, "nome"));
             }
             File.Delete(arquivo);
         }

@@ -16,7 +16,34 @@ namespace TelreVex.Tests
 
         public static T Campo<T>(object tela, string nome) => (T)tela.GetType().GetField(nome, Privado).GetValue(tela);
 
-        public static void Clica(object tela, string handler) => tela.GetType().GetMethod(handler, Privado).Invoke(tela, new object[] { tela, EventArgs.Empty });
+        public static void Chama(object tela, string metodo, params object[] args) => tela.GetType().GetMethod(metodo, Privado).Invoke(tela, args);
+
+        public static void Clica(object tela, string handler) => Chama(tela, handler, tela, EventArgs.Empty);
+
+        /// <summary>
+        /// Answers every message box the action shows and returns their titles, so no modal box
+        /// blocks a test. Steps an earlier test left armed are dropped first.
+        /// </summary>
+        public static List<string> Responde(DialogResult resposta, Action acao)
+        {
+            armados.ForEach(t => t.Dispose());
+            armados.Clear();
+            var titulos = new List<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form caixa in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.DialogResult == DialogResult.None).ToList())
+                    {
+                        titulos.Add(caixa.Text);
+                        caixa.DialogResult = resposta;
+                    }
+                };
+                timer.Start();
+                acao();
+            }
+            return titulos;
+        }
 
         /// <summary>
         /// Runs one step per timer tick. Each tick arms the next step before running its own, so a
