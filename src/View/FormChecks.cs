@@ -42,6 +42,7 @@ namespace TelreVex.View
         {
             if(!pendenciasCheck)
             {
+                pendenciasCheck = true; // Mono's Application.Exit closes this form again, which would exit again
                 Application.Exit();
             }
         }
@@ -292,7 +293,7 @@ namespace TelreVex.View
         private async void Exit()
         {
             await Task.Delay(4000);
-            Application.Exit();
+            Environment.Exit(0); // Mono ends no message loop when Application.Exit comes from another thread
         }
 
         private async Task Atualiza(String updateUrl)
