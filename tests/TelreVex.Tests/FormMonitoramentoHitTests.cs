@@ -73,8 +73,6 @@ namespace TelreVex.Tests
             AquisicaoSerial.calibracao.SetPadrao();
 
             var form = new FormMonitoramentoHit(idExame, idPaciente);
-            // The screen's images sit beside the program; under the test runner, beside the tests.
-            typeof(FormMonitoramentoHit).GetField("pastaPrograma", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, AppDomain.CurrentDomain.BaseDirectory);
             form.Show();
             Telas.Clica(form, "btPlayPause_Click");
             var relogio = Stopwatch.StartNew();
