@@ -134,8 +134,8 @@ namespace TelreVex.View
                 comboBoxFrequenciaPendular.Text = "0.4";
             else if (configuracoesAldara.FrequenciaPendular == 5.0f)
                 comboBoxFrequenciaPendular.Text = "0.5";
-            else
-                comboBoxFrequenciaPendular.Text = configuracoesAldara.FrequenciaPendular.ToString();
+
+            comboBoxFrequenciaPendular.Text = configuracoesAldara.FrequenciaPendular.ToString();
             comboBoxAmplitude1Opto.Text = configuracoesAldara.Amplitude1Opto.ToString();
             comboBoxAmplitude2Opto.Text = configuracoesAldara.Amplitude2Opto.ToString();
             checkBoxAmplitude2Opto.Checked = configuracoesAldara.Amplitude2OptoCheck;
