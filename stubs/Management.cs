@@ -2,7 +2,7 @@
 // ManagementObjectSearcher.Get() throws NotImplementedException. The only query the program makes,
 // "SELECT * FROM Win32_SerialPort", is answered with the ports named in the environment variable
 // TELREVEX_PORTAS: entries separated by ';', each "DeviceID|PNPDeviceID", the DeviceID being the frame file
-// the SerialPort stand-in reads, e.g. "/tmp/ehit.txt|USB\VID_0483&PID_5740\1". An entry with no '|' has no
+// the SerialPort stand-in reads, e.g. "ehit.txt|USB\VID_0483&PID_5740\1". An entry with no '|' has no
 // PNPDeviceID (null). Only the members LoadSerial (FormCalibracao, FormCalibracaoHit) uses.
 using System.Collections;
 using System.Collections.Generic;

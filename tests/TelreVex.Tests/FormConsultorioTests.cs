@@ -16,7 +16,7 @@ namespace TelreVex.Tests
             string nome = "Clínica " + Guid.NewGuid().ToString("N");
             try
             {
-                var antes = new Consultorio { Telefone = "11 5555-0000", Logo = "/tmp/logo.png" };
+                var antes = new Consultorio { Telefone = "11 5555-0000", Logo = "logo.png" };
                 antes.SetConsultorio();
                 string mensagem = null;
                 Telas.Passos(
