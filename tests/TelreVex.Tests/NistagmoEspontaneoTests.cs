@@ -20,7 +20,7 @@ namespace TelreVex.Tests
             return sinal;
         }
 
-        private static NistagmoEspontaneo Calcula(double fator)
+        internal static NistagmoEspontaneo Calcula(double fator)
         {
             int amostras = 2000;
             var prova = new NistagmoEspontaneo(0, 0)
