@@ -3,8 +3,8 @@
 // itself: the port name is the path of a text file holding the frames the module would send, one frame a
 // line exactly as sent (notes/serial.md §3.3, §4.3). From Open on, a worker thread hands them over into the
 // input buffer, one line every 5 ms (200 a second, the file starting again at its end), and a second thread
-// raises DataReceived when lines have arrived (the handler reads one, ReadLine honouring ReadTimeout, then
-// discards the buffer). An empty or missing file sends nothing. What the program writes (WriteLine)
+// raises DataReceived when lines have arrived and are in the buffer (the handler reads one, ReadLine honouring
+// ReadTimeout); a closed port raises none. An empty or missing file sends nothing. What the program writes (WriteLine)
 // goes to standard output as "[port] text".
 // Only the members AquisicaoSerial and AquisicaoSerialAldara use. The event args and delegate are declared
 // here too: System.dll's SerialDataReceivedEventArgs has no public constructor.
@@ -118,7 +118,10 @@ namespace System.IO.Ports
         public void DiscardInBuffer()
         {
             lock (entrada)
+            {
                 entrada.Clear();
+                chegouLinha = false;
+            }
         }
 
         public void DiscardOutBuffer()

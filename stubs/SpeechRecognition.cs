@@ -1,14 +1,25 @@
 // Stand-in for Microsoft.Speech.Recognition (Microsoft Speech Platform, no package served), compiled into
-// TelreVex on this host (DESIGN.md, "Stand-ins" 4). There is no microphone: one thread, shared by all engines,
-// reads the program's standard input, and each line typed is a phrase heard. Every engine that is
-// recognizing and whose loaded grammar holds the phrase (case aside) raises SpeechDetected, then
+// TelreVex on this host (DESIGN.md, "Stand-ins" 4). There is no microphone: from the program's start one
+// thread, shared by all engines, reads the program's standard input, and each line typed is a phrase heard.
+// Every engine that is recognizing and whose loaded grammar holds the phrase (case aside) raises SpeechDetected, then
 // SpeechRecognized with the grammar's phrase as Text and Confidence 1, on the synchronization context of the
-// thread that started it recognizing (the screen's UI thread). AudioLevelUpdated is never raised.
+// thread that started it recognizing (the screen's UI thread). A phrase that arrives while no engine is
+// recognizing is lost, as a microphone hears only while a recogniser runs. AudioLevelUpdated is never raised.
 // Only the members FormCalibracao, FormCalibracaoHit and FormMonitoramento use.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
+
+namespace System.Runtime.CompilerServices
+{
+    //Marca o método que o runtime chama ao carregar o programa (o .NET Framework 4.8 não o declara)
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
+    }
+}
 
 namespace Microsoft.Speech.Recognition
 {
@@ -81,7 +92,6 @@ namespace Microsoft.Speech.Recognition
     public class SpeechRecognitionEngine
     {
         private static readonly List<SpeechRecognitionEngine> reconhecendo = new List<SpeechRecognitionEngine>();
-        private static Thread leitorEntrada; //Lê as frases digitadas, uma por linha, para todos os reconhecedores
 
         private readonly List<Grammar> gramaticas = new List<Grammar>();
         private SynchronizationContext contexto;
@@ -107,12 +117,6 @@ namespace Microsoft.Speech.Recognition
                 contexto = SynchronizationContext.Current;
                 if (!reconhecendo.Contains(this))
                     reconhecendo.Add(this);
-
-                if (leitorEntrada == null)
-                {
-                    leitorEntrada = new Thread(LeEntrada) { IsBackground = true, Name = "Reconhecedor (entrada padrão)" };
-                    leitorEntrada.Start();
-                }
             }
         }
 
@@ -122,29 +126,39 @@ namespace Microsoft.Speech.Recognition
                 reconhecendo.Remove(this);
         }
 
+        //Lê as frases digitadas, uma por linha, para todos os reconhecedores, desde o início do programa
+        [ModuleInitializer]
+        internal static void LigaMicrofone()
+        {
+            new Thread(LeEntrada) { IsBackground = true, Name = "Microfone (entrada padrão)" }.Start();
+        }
+
         private static void LeEntrada()
         {
             string linha;
             while ((linha = Console.In.ReadLine()) != null)
+                Ouve(linha.Trim());
+        }
+
+        //Uma frase ouvida: só a reconhecem os que estão reconhecendo agora
+        internal static void Ouve(string frase)
+        {
+            if (frase == "")
+                return;
+
+            List<Action> reconhecimentos = new List<Action>();
+            lock (reconhecendo)
             {
-                string frase = linha.Trim();
-                if (frase == "")
-                    continue;
-
-                List<Action> reconhecimentos = new List<Action>();
-                lock (reconhecendo)
+                foreach (SpeechRecognitionEngine engine in reconhecendo)
                 {
-                    foreach (SpeechRecognitionEngine engine in reconhecendo)
-                    {
-                        string texto = engine.gramaticas.SelectMany(g => g.frases).FirstOrDefault(f => string.Equals(f.Trim(), frase, StringComparison.OrdinalIgnoreCase));
-                        if (texto != null)
-                            reconhecimentos.Add(() => engine.Reconhece(texto));
-                    }
+                    string texto = engine.gramaticas.SelectMany(g => g.frases).FirstOrDefault(f => string.Equals(f.Trim(), frase, StringComparison.OrdinalIgnoreCase));
+                    if (texto != null)
+                        reconhecimentos.Add(() => engine.Reconhece(texto));
                 }
-
-                foreach (Action reconhece in reconhecimentos)
-                    reconhece();
             }
+
+            foreach (Action reconhece in reconhecimentos)
+                reconhece();
         }
 
         private void Reconhece(string texto)

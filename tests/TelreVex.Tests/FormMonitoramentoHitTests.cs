@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Speech.Recognition;
 using TelreVex.Controller;
 using TelreVex.DAO;
 using TelreVex.Model;
@@ -35,6 +36,8 @@ namespace TelreVex.Tests
             AquisicaoSerial.indexPort = portaOriginal;
             AquisicaoSerial.calibracaoFinalizada = false;
             AquisicaoSerial.calibracao.Reset();
+            Avine.SetAvineState(false);
+            Avine.SetAvineOnline(false);
         }
 
         // Frames with the calibration model of the module at 0.025°/count: electrode 1 = 40·eyeX,
@@ -157,6 +160,30 @@ namespace TelreVex.Tests
             Assert.Equal(1, salvos["Posterior Direito"].quantidadeSacadas);
             Assert.InRange(salvos["Posterior Direito"].latenciaMediaSacadas, 245, 295);
             Assert.InRange(salvos["Posterior Direito"].velocidadeMediaSacadas, 75, 125);
+        }
+
+        [Fact]
+        public void AssistenteRejeitaOUltimoImpulsoPorVoz()
+        {
+            var (idExame, idPaciente) = NovoExame();
+            Avine.SetAvineState(true);
+            Avine.SetAvineOnline(true);
+            Linhas(50, k => -108, true, 0);
+            Linhas(530, k => 0, true, 0);
+            Impulso(-200, false, 0.8);
+            Impulso(-180, false, 0.6);
+            Linhas(50, k => 108, true, 0);
+
+            var form = Grava(idExame, idPaciente, 2);
+            SpeechRecognitionEngine.Ouve("rejeitar última"); //dito ao microfone, como um comando de Comandos.txt
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+
+            Assert.Single(Telas.Campo<Dictionary<string, ProvaHit>>(form, "provasHit")["Lateral Esquerdo"].hits);
+            form.Close();
         }
     }
 }
