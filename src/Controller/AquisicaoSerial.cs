@@ -1031,8 +1031,12 @@ namespace TelreVex.Controller
         }
         private async void VerificaSerial()
         {
+            SerialPort portaVigiada = serialCOM;
             while (true)
             {
+                // A later ConnectSerial opened another port, which has its own watcher.
+                if (portaVigiada != serialCOM)
+                    break;
                 if (flagClosingSerial)
                 {
                     flagClosingSerial = false;
@@ -1055,6 +1059,7 @@ namespace TelreVex.Controller
             {
                 cancela = false;
                 isFenledor = false;
+                flagClosingSerial = false;
                 cronometro.Restart();
 
                 indexPort = porta;
@@ -1583,7 +1588,7 @@ namespace TelreVex.Controller
                             // estabilizacao is true only after a completed position test while
                             // both eyes stay inside ±3° on both axes. It is recomputed for every
                             // accepted sample, so one sample outside the box clears it.
-                            if (!estabilizacao && testPositionComplete && posicaoOlhoEsquerdo.X < 3 && posicaoOlhoEsquerdo.X > -3 && posicaoOlhoEsquerdo.Y < 3 && posicaoOlhoEsquerdo.Y > -3 &&
+                            if (testPositionComplete && posicaoOlhoEsquerdo.X < 3 && posicaoOlhoEsquerdo.X > -3 && posicaoOlhoEsquerdo.Y < 3 && posicaoOlhoEsquerdo.Y > -3 &&
                             posicaoOlhoDireito.X < 3 && posicaoOlhoDireito.X > -3 && posicaoOlhoDireito.Y < 3 && posicaoOlhoDireito.Y > -3)
                                 estabilizacao = true;
                             else
@@ -3582,8 +3587,8 @@ namespace TelreVex.Controller
 
                 // Se o valor mínimo da amostra tiver amplitude maior que o valor máximo, usa o índice do mínimo,
                 // senão, o índice do máximo
-                int indexF0 = filterModuleF0.IndexOf(filterModuleF0.Max()) + 1 + inicioPassaFaixa;
-                int indexMinF0 = filterModuleF0.IndexOf(filterModuleF0.Min()) + 1 + inicioPassaFaixa;
+                int indexF0 = filterModuleF0.IndexOf(filterModuleF0.Max()) + inicioPassaFaixa;
+                int indexMinF0 = filterModuleF0.IndexOf(filterModuleF0.Min()) + inicioPassaFaixa;
 
                 if (filterModuleF0.Max() < Math.Abs(filterModuleF0.Min()))
                     indexF0 = indexMinF0;

@@ -96,5 +96,32 @@ namespace TelreVex.Tests
             Assert.False(Resposta(isFenledor));
             Assert.Equal(0, recebidos);
         }
+
+        [Fact]
+        public void CadaQuedaDoCaboEAvisadaUmaVez()
+        {
+            var aquisicao = new AquisicaoSerial();
+            int quedas = 0;
+            aquisicao.USB_Drop += (s, e) => System.Threading.Interlocked.Increment(ref quedas);
+            Action puxaOCabo = () =>
+            {
+                object porta = Telas.Campo<object>(aquisicao, "serialCOM");
+                porta.GetType().GetMethod("Close").Invoke(porta, null);
+                System.Threading.Thread.Sleep(2500);
+            };
+
+            // A port search closes one port and opens the next at once; then the cable is pulled.
+            Assert.True(aquisicao.ConnectSerial(arquivoQuadros));
+            aquisicao.CloseSerial();
+            Assert.True(aquisicao.ConnectSerial(arquivoQuadros));
+            puxaOCabo();
+            Assert.Equal(1, quedas);
+
+            // The screen closes the dropped port and connects again: the next drop is told too.
+            aquisicao.CloseSerial();
+            Assert.True(aquisicao.ConnectSerial(arquivoQuadros));
+            puxaOCabo();
+            Assert.Equal(2, quedas);
+        }
     }
 }
