@@ -347,6 +347,7 @@ namespace TelreVex.Controller
             {
                 cancela = false;
                 isFenledor = false;
+                flagClosingSerial = false;
                 indexPort = porta;
                 serialCOM = new SerialPort();
                 serialCOM.PortName = indexPort;
@@ -398,8 +399,12 @@ namespace TelreVex.Controller
         /// </summary>
         private async void VerificaSerial()
         {
+            SerialPort portaVigiada = serialCOM;
             while (true)
             {
+                // A later ConnectSerial opened another port, which has its own watcher.
+                if (portaVigiada != serialCOM)
+                    break;
                 if (flagClosingSerial == true)
                 {
                     flagClosingSerial = false;
