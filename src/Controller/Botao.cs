@@ -282,7 +282,7 @@ namespace TelreVex.Controller {
 
 			} else if (string.Equals(this.text, "Mais")) {
 				RectangleF leftRect = new RectangleF(new PointF(Width / 2.0f - Width / 14.0f, Height / 5.0f), new SizeF(Width / 7.0f, (3 * Height) / 5.0f));
-				RectangleF rightRect = new RectangleF(new PointF(Height / 5.0f, Width / 2.0f - Width / 14.0f), new SizeF((3 * Height) / 5.0f, Width / 7.0f));
+				RectangleF rightRect = new RectangleF(new PointF(Width / 5.0f, Height / 2.0f - Height / 14.0f), new SizeF((3 * Width) / 5.0f, Height / 7.0f));
 				e.Graphics.FillRectangle(Brushes.White, leftRect);
 				e.Graphics.FillRectangle(Brushes.White, rightRect);
 			} else if (string.Equals(this.text, "FinalizarImg")) {
