@@ -85,9 +85,9 @@ namespace TelreVex.Controller
                 }
 
                 // Max and Min throw on an empty band list; the catch then returns 0.
-                int position = valuePerSample.IndexOf(valuePerSample.Max()) + 1 + tempArrayCounter;
+                int position = valuePerSample.IndexOf(valuePerSample.Max()) + tempArrayCounter;
 
-                int position2 = valuePerSample.IndexOf(valuePerSample.Min()) + 1 + tempArrayCounter;
+                int position2 = valuePerSample.IndexOf(valuePerSample.Min()) + tempArrayCounter;
 
                 // Picks whichever extreme of the real part is larger in absolute value.
                 if (valuePerSample.Max() < Math.Abs(valuePerSample.Min()))
@@ -2131,9 +2131,8 @@ namespace TelreVex.Controller
                                 }
                                 break;
                             }
-                        }
-                        else
-                        {
+
+                            // Reached when the pair is not rising; it is counted as an error.
                             erros++;
                             break;
                         }
