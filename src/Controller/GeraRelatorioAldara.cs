@@ -1013,7 +1013,7 @@ namespace TelreVex.Controller
                         // or the program logo when no clinic logo is set.
                         string paht = "";
 
-                        if (!String.Equals(consultorio.Logo, ""))
+                        if (File.Exists(consultorio.Logo))
                             paht = consultorio.Logo;
                         else
                             paht = pastaPrograma + "\\imagens\\fenledorLogoPreta.png";
@@ -1190,7 +1190,7 @@ namespace TelreVex.Controller
                         {
                             string paht = "";
 
-                            if (!String.Equals(consultorio.Logo, ""))
+                            if (File.Exists(consultorio.Logo))
                                 paht = consultorio.Logo;
                             else
                                 paht = pastaPrograma + "\\imagens\\fenledorLogoPreta.png";
@@ -1957,7 +1957,7 @@ namespace TelreVex.Controller
                         // the row had just wrapped, that is at the start of the next row.
                         string paht = "";
 
-                        if (!String.Equals(consultorio.Logo, ""))
+                        if (File.Exists(consultorio.Logo))
                             paht = consultorio.Logo;
                         else
                             paht = pastaPrograma + "\\imagens\\fenledorLogoPreta.png";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
@@ -64,6 +65,28 @@ namespace TelreVex.Tests
             new ExamesDAO().InserirProvaAoExame(prova, ids[0], ids[1]);
 
             TextoDoRelatorio(new GeraRelatorioAldara(ids[1], ids[0]).Start(), ids[1]);
+        }
+
+        [Fact]
+        public void RelatorioAldaraSaiComOLogoDaClinicaApagado()
+        {
+            int[] ids = Exame("Aldara");
+            // A saccade test, whose chart row holds the clinic's logo: a square wave the eyes follow.
+            List<double> onda = Enumerable.Range(0, 2000).Select(i => i / 200 % 2 == 0 ? -10.0 : 10.0).ToList();
+            var prova = new MovimentosSacadicos(0, 0) { Text = "Movimentos Sacádicos", Resultados = "", TipoAnalise = "A", Canal1 = onda, Canal2 = onda, Canal3 = onda, CanalReferencia = onda, Times = Enumerable.Range(0, 2000).Select(i => i / 200.0).ToList() };
+            new ExamesDAO().InserirProvaAoExame(prova, ids[0], ids[1]);
+            var original = new Consultorio();
+            string logo = System.IO.Path.GetTempFileName();
+            System.IO.File.Delete(logo); // chosen in the clinic's settings, then deleted
+            try
+            {
+                new Consultorio { Logo = logo }.SetConsultorio();
+                TextoDoRelatorio(new GeraRelatorioAldara(ids[1], ids[0]).Start(), ids[1]);
+            }
+            finally
+            {
+                original.SetConsultorio();
+            }
         }
     }
 }
