@@ -744,10 +744,9 @@ namespace TelreVex.Controller
                     }
                     for (int hit = 0; hit < provasHit["Anterior Esquerdo"].hits.Count; hit++)
                     {
-                        // This loop is bounded by velocidadesHead.Count but reads
-                        // velocidadesResultante[hold]. The eye list must therefore be at least as
-                        // long as the head list for this canal.
-                        for (int hold = 0; hold < provasHit["Anterior Esquerdo"].hits[hit].velocidadesHead.Count; hold++)
+                        // This loop is bounded by velocidadesResultante.Count, the same list it
+                        // reads with velocidadesResultante[hold].
+                        for (int hold = 0; hold < provasHit["Anterior Esquerdo"].hits[hit].velocidadesResultante.Count; hold++)
                         {
                             if (hold > 50 && provasHit["Anterior Esquerdo"].hits[hit].times[hold] == 0) { break; }
                             Yval = (float)(provasHit["Anterior Esquerdo"].hits[hit].velocidadesResultante[hold] + 250) / 500;
