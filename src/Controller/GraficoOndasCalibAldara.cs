@@ -77,16 +77,16 @@ namespace TelreVex.Controller
         public void Clear()
         {
             picosRef = new Picos();
-            posicoesCanal1Bytes.Clear();
-            posicoesRefCanal1Graus.Clear();
+            posicoesCanal1Bytes?.Clear();
+            posicoesRefCanal1Graus?.Clear();
             picosCanal1 = new Picos();
 
-            posicoesCanal2Bytes.Clear();
-            posicoesRefCanal2Graus.Clear();
+            posicoesCanal2Bytes?.Clear();
+            posicoesRefCanal2Graus?.Clear();
             picosCanal2 = new Picos();
 
-            posicoesCanal3Bytes.Clear();
-            posicoesRefCanal3Graus.Clear();
+            posicoesCanal3Bytes?.Clear();
+            posicoesRefCanal3Graus?.Clear();
             picosCanal3 = new Picos();
 
             Invalidate();
