@@ -352,9 +352,9 @@ namespace TelreVex.Controller
             // offer removal.
             if (tipoAnalise.Equals("M"))
             {
-                // The crosshair is placed only once the exam has finished results. Before that,
-                // the sentinel keeps clicks from starting a pair.
-                if (Exame.ProvasFinalizadasAldara.ContainsKey(provaAnalise))
+                // The crosshair is placed only once the exam has finished results, and only over a
+                // recorded sample. Elsewhere the sentinel keeps clicks from starting a pair.
+                if (Exame.ProvasFinalizadasAldara.ContainsKey(provaAnalise) && indexMouse < canal1.Count)
                     AtualizaPontoNoGrafico();
                 else
                     pontoNoGraficoCanal1 = new Point(-10, -10);
