@@ -34,7 +34,7 @@ namespace TelreVex.Controller
 		/// </summary>
 		private void GraphControl_MouseWheel(object sender, MouseEventArgs e)
 		{
-			if (maxValue - (e.Delta / 60f) > minValue)
+			if (maxValue - (e.Delta / 60f) > minValue + (e.Delta / 60f))
 			{
 				maxValue -= (e.Delta / 60f);
 				minValue += (e.Delta / 60f);
