@@ -229,14 +229,36 @@ namespace TelreVex.Controller
         }
 
         /// <summary>
-        /// Stores one sample and repaints. Peaks are updated only inside OnPaint, so samples that
-        /// arrive between two repaints never count toward a peak.
+        /// Stores one sample, updates the peaks with it and repaints, so samples that arrive
+        /// between two repaints still count toward a peak.
         /// </summary>
         public void AddValores(float valorOlhos, float valorCabeca, string provaAtual)
         {
             this.valorOlhos = valorOlhos;
             this.valorCabeca = valorCabeca;
             this.provaAtual = provaAtual;
+            if (string.Equals(provaAtual, "Lateral Esquerdo") || string.Equals(provaAtual, "Anterior Esquerdo") || string.Equals(provaAtual, "Anterior Direito"))
+            {
+                if (valorOlhos > valorMaxOlhos && valorOlhos > 0)
+                {
+                    valorMaxOlhos = valorOlhos;
+                }
+                if (valorCabeca < valorMaxCabeca && valorCabeca < 0)
+                {
+                    valorMaxCabeca = valorCabeca;
+                }
+            }
+            else if (string.Equals(provaAtual, "Lateral Direito") || string.Equals(provaAtual, "Posterior Esquerdo") || string.Equals(provaAtual, "Posterior Direito"))
+            {
+                if (valorOlhos < valorMaxOlhos && valorOlhos < 0)
+                {
+                    valorMaxOlhos = valorOlhos;
+                }
+                if (valorCabeca > valorMaxCabeca && valorCabeca > 0)
+                {
+                    valorMaxCabeca = valorCabeca;
+                }
+            }
             Invalidate();
         }
     }
