@@ -93,14 +93,14 @@ namespace TelreVex.Controller
 
         using (SolidBrush brush = new SolidBrush(Color.FromArgb(100, Color.Red)))
         {
-          // The vertical position uses Width / 2F rather than Height / 2F, so the marker's Y
-          // depends on the panel width; the 14 x 40 box stays a fixed pixel size while refScalar
+          // The vertical position is measured from Height / 2F, the same centre line as the eyes;
+          // the 14 x 40 box stays a fixed pixel size while refScalar
           // grows with height.
-          e.Graphics.FillRectangle(brush, new Rectangle(new Point((int)(Width / 2F + referencia.X * refScalar - 7), (int)(Width / 2F + referencia.Y * refScalar - 20)), new Size(14, 40)));
+          e.Graphics.FillRectangle(brush, new Rectangle(new Point((int)(Width / 2F + referencia.X * refScalar - 7), (int)(Height / 2F + referencia.Y * refScalar - 20)), new Size(14, 40)));
         }
         using (Pen penReferencia = new Pen(Color.FromArgb(100, Color.White)))
         {
-          e.Graphics.DrawRectangle(penReferencia, new Rectangle(new Point((int)(Width / 2F + referencia.X * refScalar - 7), (int)(Width / 2F + referencia.Y * refScalar - 20)), new Size(14, 40)));
+          e.Graphics.DrawRectangle(penReferencia, new Rectangle(new Point((int)(Width / 2F + referencia.X * refScalar - 7), (int)(Height / 2F + referencia.Y * refScalar - 20)), new Size(14, 40)));
         }
       }
       catch (Exception ex)
