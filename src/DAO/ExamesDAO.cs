@@ -874,11 +874,11 @@ namespace TelreVex.DAO
                 using (NpgsqlConnection con = new NpgsqlConnection(connString))
                 {
                     con.Open();
-                    // DataExame is formatted with the current culture's default DateTime pattern.
-                    // PostgreSQL must be able to parse that pattern under its DateStyle setting.
+                    // DataExame is formatted as an ISO date and time, which PostgreSQL reads the
+                    // same way under any DateStyle setting.
                     string sql = String.Format("Insert Into exames(idpaciente_fk, dataexame, tipoexame, realizador, responsavel, solicitante, comentariofinal, situacaocalibracao) " +
                         "values('{0}','{1}','{2}',@realizador,@responsavel,@solicitante,@comentariofinal,@situacaocalibracao)",
-                                                exame.IdPaciente, exame.DataExame, exame.TipoExame);
+                                                exame.IdPaciente, exame.DataExame.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), exame.TipoExame);
 
                     using (NpgsqlCommand comd = new NpgsqlCommand(sql, con))
                     {

@@ -128,6 +128,19 @@ namespace TelreVex.Tests
         }
 
         [Fact]
+        public void ExameGravadoComADataCertaNumaCulturaQueComecaPeloMes()
+        {
+            int idPaciente = NovoPaciente("Tela " + Guid.NewGuid().ToString("N"), DateTime.Today);
+            var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try { exames.InserirExame(new Exame { IdPaciente = idPaciente, DataExame = new DateTime(2026, 12, 14, 10, 30, 0), TipoExame = "Aldara" }); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = cultura; }
+
+            DataRow linha = exames.GetExamesPorIdPaciente(idPaciente).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new DateTime(2026, 12, 14), exames.GetExamePorId((int)linha["idexame"]).DataExame);
+        }
+
+        [Fact]
         public void ExameNaoGravadoNaoIniciaEHitNaoExportaExclusaoCancelada()
         {
             string nome = "Tela " + Guid.NewGuid().ToString("N");
