@@ -473,12 +473,11 @@ namespace TelreVex.View
                 comboBoxProvas.Enabled = false;
                 isPlaying = true;
 
-                Thread threadPlayer = new Thread(AtualizaControles);
-                threadPlayer.Start();
-
                 botaoPlay.text = "Pause";
 
                 botaoPlay.Invalidate();
+
+                AtualizaControles();
             }
             else
             {
