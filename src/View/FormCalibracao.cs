@@ -133,7 +133,7 @@ namespace TelreVex.View
                 }
                 // Draws the avatar over a layer tinted with colorAvine, whose alpha follows the
                 // microphone level.
-                e.Graphics.DrawImage((Bitmap)bitmapAvine.Clone(), new Point(0, 0));
+                e.Graphics.DrawImage(bitmapAvine, new Point(0, 0));
             }
             else
             {
@@ -608,8 +608,11 @@ namespace TelreVex.View
                     // The stimulus screen moves the target for the elapsed time and returns its x
                     // position. That position becomes the reference the acquisition compares
                     // against.
-                    float xReference = telaSecundaria.SetTempoPercorrido(tempo);
-                    aquisicaoSerialAldara1.SetReferencia(new PointF(xReference, 0));
+                    if (telaSecundaria != null)
+                    {
+                        float xReference = telaSecundaria.SetTempoPercorrido(tempo);
+                        aquisicaoSerialAldara1.SetReferencia(new PointF(xReference, 0));
+                    }
                 }
                 // Se não chama o cálculo
                 else
@@ -716,7 +719,7 @@ namespace TelreVex.View
                                 this.Invoke(new MethodInvoker(() =>
                                 {
                                     this.aquisicaoSerialAldara1.Play();
-                                    this.telaSecundaria.Play();
+                                    if (this.telaSecundaria != null) this.telaSecundaria.Play();
                                     this.btPlayPause.text = "Pause";
                                     this.btPlayPause.Invalidate();
                                 }));
@@ -749,7 +752,7 @@ namespace TelreVex.View
                                 this.Invoke(new MethodInvoker(() =>
                                 {
                                     this.aquisicaoSerialAldara1.Play();
-                                    this.telaSecundaria.Play();
+                                    if (this.telaSecundaria != null) this.telaSecundaria.Play();
                                     this.btPlayPause.text = "Pause";
                                     this.btPlayPause.Invalidate();
                                 }));
@@ -770,7 +773,7 @@ namespace TelreVex.View
             // on true. restart = true also clears the calibration data.
             if (this.aquisicaoSerialAldara1.isRecording)
             {
-                this.telaSecundaria.Pause();
+                if (this.telaSecundaria != null) this.telaSecundaria.Pause();
                 this.aquisicaoSerialAldara1.Pause();
                 // Returns the reference to the origin so the next recording starts from the
                 // centre.
