@@ -552,7 +552,7 @@ namespace TelreVex.View
                     e.Graphics.FillRectangle(newBrush, new RectangleF(new Point(0, 0), new Size(Width, Height)));
                 }
 
-                e.Graphics.DrawImage((Bitmap)bitmapAvine.Clone(), new Point(0, 0));
+                e.Graphics.DrawImage(bitmapAvine, new Point(0, 0));
             }
             else
             {
@@ -706,6 +706,10 @@ namespace TelreVex.View
                     if (this.aquisicaoSerial1.ConnectSerial(dispositivos[indexFenledor])) //LOOP PARA ENCONTRAR O DISPOSITIVO SEM SELECIONAR MANUALMENTE
                     {
                         Task.Run(() => this.aquisicaoSerial1.TestaSerial());
+                    }
+                    else
+                    {
+                        AquisicaoSerial1_IsFenledor(this, new EventArgs(), false);
                     }
 
                 }
