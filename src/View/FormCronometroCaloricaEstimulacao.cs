@@ -13,6 +13,7 @@ namespace TelreVex.View
         System.Diagnostics.Stopwatch cronometro = new System.Diagnostics.Stopwatch();
         bool isPlaying = false;
         bool piscaPisca = false;
+        int geracao = 0;
 
         #endregion
 
@@ -81,11 +82,12 @@ namespace TelreVex.View
 
         async void AtualizaGrafico()
         {
+            int minhaGeracao = ++geracao;
             while (true)
             {
                 // The loop ends once isPlaying is cleared, so Pause and Reiniciar stop the redraw
                 // cycle, and each Play starts a fresh one.
-                if (!isPlaying) { return; }
+                if (!isPlaying || minhaGeracao != geracao) { return; }
 
                 // Past 50 seconds the flag toggles every 500 ms pass, so the red overlay shows on
                 // one pass and not the next, about once a second.
@@ -93,6 +95,7 @@ namespace TelreVex.View
                 pcbCronometro.Invalidate();
 
                 await System.Threading.Tasks.Task.Delay(500);
+                if (!isPlaying || minhaGeracao != geracao) { return; }
                 // The check runs after the delay, so time-up is noticed up to half a second past
                 // 60 seconds; Pause clears isPlaying first, so the event fires once and the loop
                 // then exits.
@@ -150,12 +153,9 @@ namespace TelreVex.View
                 btPlayPause.text = "Pause";
                 btPlayPause.Invalidate();
 
-                // AtualizaGrafico runs on a separate background thread here, so it reads isPlaying
-                // and the stopwatch and calls Invalidate and Pause away from the UI thread;
-                // IsBackground keeps it from holding the process open after the form closes.
-                System.Threading.Thread t = new System.Threading.Thread(new System.Threading.ThreadStart(AtualizaGrafico));
-                t.IsBackground = true;
-                t.Start();
+                // AtualizaGrafico runs on the UI thread and its awaits resume there, so it reads
+                // isPlaying and the stopwatch and calls Invalidate and Pause on the UI thread.
+                AtualizaGrafico();
 
                 return true;
             }
