@@ -69,7 +69,7 @@ namespace TelreVex.View
                 Rectangle bounderies = telas[indiceTela].Bounds;
 
                 telaSecundaria.SetBounds(bounderies.X, bounderies.Y, bounderies.Width, bounderies.Height);
-                telaSecundaria.StartPosition = FormStartPosition.CenterScreen;
+                telaSecundaria.StartPosition = FormStartPosition.Manual;
                 telaSecundaria.FormBorderStyle = FormBorderStyle.None;
                 telaSecundaria.WindowState = FormWindowState.Maximized;
                 telaSecundaria.FormClosing += new FormClosingEventHandler(TelaSecundaria_FormClosing);
@@ -114,7 +114,7 @@ namespace TelreVex.View
                 {
                     e.Graphics.FillRectangle(brush, new RectangleF(new Point(0, 0), new Size(this.Width, this.Height)));
                 }
-                e.Graphics.DrawImage((Bitmap)bitmapAvine.Clone(), new Point(0, 0));
+                e.Graphics.DrawImage(bitmapAvine, new Point(0, 0));
             }
             else
             {
@@ -720,7 +720,8 @@ namespace TelreVex.View
                     // or past Tempo ends the recording and is not stored.
                     if (tempoPercorrido < provaAtual.Tempo)
                     {
-                        referencia = telaSecundaria.SetTempoPercorrido(tempoPercorrido);
+                        if (telaSecundaria != null)
+                            referencia = telaSecundaria.SetTempoPercorrido(tempoPercorrido);
                         aquisicaoSerialAldara1.SetReferencia(referencia);
                         canal1Temp.Add(posicaoCanal1);
                         canal2Temp.Add(posicaoCanal2);
@@ -759,7 +760,8 @@ namespace TelreVex.View
             AvineSpeaker.SpeakAsync("Gravação finalizada!");
             referencia = new PointF(0, 0);
             aquisicaoSerialAldara1.SetReferencia(new PointF(0, 0));
-            telaSecundaria.SetReferencia(new PointF(0, 0));
+            if (telaSecundaria != null)
+                telaSecundaria.SetReferencia(new PointF(0, 0));
             circularProgressBar1.AttValue(provaAtual.Tempo);
             // The five temporary lists are filled together in the NewData handler, so they always
             // have the same length and canal1Temp.Count indexes them all.
@@ -1668,7 +1670,8 @@ namespace TelreVex.View
                             threadTempoReal.Start();
                         }
                         OnPlayState_Changed(new EventArgs(), true);
-                        telaSecundaria.Play();
+                        if (telaSecundaria != null)
+                            telaSecundaria.Play();
                         return true;
                     }
                     else if (!speaking)
@@ -1695,7 +1698,8 @@ namespace TelreVex.View
             if (aquisicaoSerialAldara1.isRecording)
             {
                 aquisicaoSerialAldara1.Pause();
-                telaSecundaria.Pause();
+                if (telaSecundaria != null)
+                    telaSecundaria.Pause();
                 botaoPlay.text = "Play";
                 botaoPlay.Invalidate();
                 return true;
