@@ -532,9 +532,8 @@ namespace TelreVex.View
                 // stay fixed. PauseAnalise re-enables it.
                 comboBoxProvas.Enabled = false;
                 isPlaying = true;
-                // Thread para operações em paralelo às da thread principal - para não travar aplicação
-                Thread t = new Thread(AtualizaControles); // Roda thread paralela com o método AtualizaControles()
-                t.Start();
+                // Laço assíncrono na thread principal - os awaits liberam a interface para não travar aplicação
+                AtualizaControles(); // Roda o método AtualizaControles() na thread da interface
                 botaoPlay.text = "Pause";
                 botaoPlay.Invalidate();
             }
@@ -576,6 +575,8 @@ namespace TelreVex.View
 
         private void TrackBarAnalise1_TrackBarDragged(object source, EventArgs e, int value)
         {
+            if (provaAtual == null)
+                return;
             // The search only moves forward, so a backward seek must restart it from the first
             // sample.
             ultimoIndex = 0; // Volta pra o inicio para refazer o processo de encontrar o index atual
