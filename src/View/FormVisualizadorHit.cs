@@ -269,8 +269,7 @@ namespace TelreVex.View
             btPlay.text = "Pause";
             btPlay.Invalidate();
             //Inicia a Coroutine
-            System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(AtualizaControles));
-            thread.Start();
+            AtualizaControles();
         }
 
         //Dá pause na reprodução
@@ -365,7 +364,7 @@ namespace TelreVex.View
             tempoPercorrido = 0;
             indexSinalAtual = 0;
             // Stepping back past LATERAL_ESQUERDO makes the value -1, which falls to the else
-            // branch. That branch resets to Lateral Esquerdo and returns false. Missing tests are
+            // branch. That branch resets to the first existing test and returns false. Missing tests are
             // skipped by recursing, and each step moves one more index down until a test is found
             // or the index leaves the range.
             canalAtualSuporte--;
@@ -468,8 +467,10 @@ namespace TelreVex.View
             }
             else
             {
+                String[] nomesCanais = { "Lateral Esquerdo", "Lateral Direito", "Anterior Esquerdo", "Anterior Direito", "Posterior Esquerdo", "Posterior Direito" };
                 canalAtualSuporte = 0;
-                canalAtual = "Lateral Esquerdo";
+                while (canalAtualSuporte < nomesCanais.Length - 1 && !provasHit.ContainsKey(nomesCanais[canalAtualSuporte])) canalAtualSuporte++;
+                canalAtual = nomesCanais[canalAtualSuporte];
                 if (provasHit.ContainsKey(canalAtual))
                 {
                     graficoGanhos.SetStatusRelatorio(canalAtual);
@@ -487,7 +488,7 @@ namespace TelreVex.View
             ultimoIndex = 0;
             tempoPercorrido = 0;
             indexSinalAtual = 0;
-            // Going past POSTERIOR_DIREITO wraps to Lateral Esquerdo and pauses playback. The
+            // Going past POSTERIOR_DIREITO wraps to the first existing test and pauses playback. The
             // recursion for missing tests always ends at that wrap, so it cannot loop forever.
             canalAtualSuporte++;
             if (canalAtualSuporte == LATERAL_ESQUERDO)
@@ -589,8 +590,10 @@ namespace TelreVex.View
             {
                 // This branch also handles the end of the whole exam during playback. The caller
                 // AvancarSinal then calls Reset and goes back to the first stimulus.
+                String[] nomesCanais = { "Lateral Esquerdo", "Lateral Direito", "Anterior Esquerdo", "Anterior Direito", "Posterior Esquerdo", "Posterior Direito" };
                 canalAtualSuporte = 0;
-                canalAtual = "Lateral Esquerdo";
+                while (canalAtualSuporte < nomesCanais.Length - 1 && !provasHit.ContainsKey(nomesCanais[canalAtualSuporte])) canalAtualSuporte++;
+                canalAtual = nomesCanais[canalAtualSuporte];
                 if (provasHit.ContainsKey(canalAtual))
                 {
                     graficoGanhos.SetStatusRelatorio(canalAtual);
@@ -682,9 +685,8 @@ namespace TelreVex.View
                     ultimoIndex = i;
                     // The position lists hold one point fewer than times, because
                     // GeraCanalPosicoes stops at velocidadesHead.Count - 1. When i is the last
-                    // time index, this lookup goes past the end of the list. The exception is
-                    // caught in AtualizaControles, which then stops the loop.
-                    return posicoesOlhoEsq[canalAtual][indexSinalAtual][i];
+                    // time index, the last position of the list is used.
+                    return posicoesOlhoEsq[canalAtual][indexSinalAtual][Math.Min(i, posicoesOlhoEsq[canalAtual][indexSinalAtual].Count - 1)];
                 }
             }
             // When the clock has passed the last sample, the replay moves on to the next stimulus,
@@ -705,7 +707,7 @@ namespace TelreVex.View
             {
                 if (provasHit[canalAtual].hits[indexSinalAtual].times[i] > tempoPercorrido)
                 {
-                    return posicoesOlhoDir[canalAtual][indexSinalAtual][i];
+                    return posicoesOlhoDir[canalAtual][indexSinalAtual][Math.Min(i, posicoesOlhoDir[canalAtual][indexSinalAtual].Count - 1)];
                 }
             }
             return new PointF(0, 0);

@@ -13,17 +13,17 @@ namespace TelreVex.Tests
 {
     public class FormVisualizadorHitTests
     {
-        /// <summary>A canal with three 100-sample impulses whose eyes follow the head at the given gain.</summary>
-        internal static ProvaHit Prova(string canal, double ganho, double velocidade, double desvio)
+        /// <summary>A canal with three impulses (100 samples 4 ms apart unless told) whose eyes follow the head at the given gain.</summary>
+        internal static ProvaHit Prova(string canal, double ganho, double velocidade, double desvio, int amostras = 100, int passo = 4)
         {
             var prova = new ProvaHit { Text = canal, ganhoMedio = ganho, velocidadeMediaResultante = velocidade, velocidadeMediaHead = velocidade, desvioPadrao = desvio, assimetriaMedia = 12 };
             for (int h = 0; h < 3; h++)
             {
                 var sinal = new SinalHit { ganho = ganho, indexMaxHead = 50, indexMaxOlhos = 50 };
-                for (int i = 0; i < 100; i++)
+                for (int i = 0; i < amostras; i++)
                 {
-                    double cabeca = velocidade * Math.Sin(Math.PI * i / 100);
-                    sinal.times.Add(i * 4);
+                    double cabeca = velocidade * Math.Sin(Math.PI * i / amostras);
+                    sinal.times.Add(i * passo);
                     sinal.velocidadesHead.Add(cabeca);
                     sinal.velocidadesResultante.Add(ganho * cabeca);
                     sinal.velocidadesOlhoEsquerdo.Add(ganho * cabeca);
@@ -67,6 +67,37 @@ namespace TelreVex.Tests
                 Assert.True(canto.G > 200 && canto.R < 180 && canto.B < 180, "LE fora do canto: " + canto);
                 Assert.Equal(1.5, Telas.Campo<Dictionary<string, double>>(form, "ganhosMedia")["Lateral Esquerdo"], 3);
                 Assert.Equal(400, Telas.Campo<Dictionary<string, double>>(form, "velocidadesMediaResultante")["Lateral Esquerdo"], 3);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ReproducaoSemLateralEsquerdoVaiAteOFimEVoltaAoPrimeiroCanal()
+        {
+            // Full 400-sample impulses, 5 ms apart from 10 ms: at 2x the replay clock (100 ms a
+            // step) stops at 2000 ms, between the last two samples of each impulse.
+            ProvaHit prova = Prova("Lateral Direito", 0.9, 150, 0.05, 400, 5);
+            prova.hits.ForEach(h => h.times = h.times.Select(t => t + 10).ToList());
+            int[] ids = ExameHit(prova);
+            var form = new FormVisualizadorHit(ids[0], ids[1]);
+            try
+            {
+                form.Show();
+                Telas.Clica(form, "btVelocidade_Click");
+                Telas.Clica(form, "btPlay_Click");
+                var relogio = System.Diagnostics.Stopwatch.StartNew();
+                while (Telas.Campo<bool>(form, "isPlaying") && relogio.ElapsedMilliseconds < 10000)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+
+                Assert.False(Telas.Campo<bool>(form, "isPlaying"));
+                Assert.Equal("Lateral Direito", Telas.Campo<string>(form, "canalAtual"));
+                Assert.Equal(0, Telas.Campo<int>(form, "indexSinalAtual"));
             }
             finally
             {
