@@ -676,7 +676,7 @@ namespace TelreVex.View
                 {
                     e.Graphics.FillRectangle(newBrush, new RectangleF(new Point(0, 0), new Size(Width, Height)));
                 }
-                e.Graphics.DrawImage((Bitmap)bitmapAvine.Clone(), new Point(0, 0));
+                e.Graphics.DrawImage(bitmapAvine, new Point(0, 0));
             }
             else
             {
