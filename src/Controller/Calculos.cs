@@ -560,36 +560,36 @@ namespace TelreVex.Controller
                 if (maxList.Count > 0)
                     maxList.Sort();
 
-                int temp1 = 0;
-                int temp2 = 0;
-                List<double> temp3 = new List<double>();
+                int tamanhoSequencia = 0;
+                int melhorTamanho = 0;
+                List<double> intervalosBatimentos = new List<double>();
 
                 if (string.Equals(sentido, "Esquerda"))
                 {
-                    List<int> temp4 = new List<int>();
-                    List<int> temp5 = new List<int>();
+                    List<int> minimosFiltrados = new List<int>();
+                    List<int> maximosFiltrados = new List<int>();
 
                     // Keeps each minimum once and pairs it with maxList at the same index i, once
                     // some later maximum exists. If that maximum was already used, the minimum
                     // just added is dropped.
                     for (int i = 0; i < minList.Count; i++)
                     {
-                        if (!temp4.Contains(minList[i]))
+                        if (!minimosFiltrados.Contains(minList[i]))
                         {
-                            temp4.Add(minList[i]);
+                            minimosFiltrados.Add(minList[i]);
 
                             for (int j = 0; j < maxList.Count; j++)
                             {
-                                if (maxList[j] > temp4.Last())
+                                if (maxList[j] > minimosFiltrados.Last())
                                 {
-                                    if (!temp5.Contains(maxList[i]))
+                                    if (!maximosFiltrados.Contains(maxList[i]))
                                     {
-                                        temp5.Add(maxList[i]);
+                                        maximosFiltrados.Add(maxList[i]);
                                     }
                                     else
                                     {
-                                        if (temp4.Count > 0)
-                                            temp4.RemoveAt(temp4.Count - 1);
+                                        if (minimosFiltrados.Count > 0)
+                                            minimosFiltrados.RemoveAt(minimosFiltrados.Count - 1);
                                     }
 
                                     break;
@@ -598,13 +598,13 @@ namespace TelreVex.Controller
                         }
                     }
 
-                    minList = temp4;
-                    maxList = temp5;
+                    minList = minimosFiltrados;
+                    maxList = maximosFiltrados;
 
                     // Finds the longest run of consecutive beats whose fall (max → next min) is
-                    // shorter than their rise (min → max). temp1 is the current run length and
-                    // temp2 the best length so far plus one. The best start goes to
-                    // posicaoInicioMelhorNistagmo and the beat count to countBatimentos.
+                    // shorter than their rise (min → max). tamanhoSequencia is the current run
+                    // length and melhorTamanho the best length so far plus one. The best start goes
+                    // to posicaoInicioMelhorNistagmo and the beat count to countBatimentos.
                     for (int i = 0; i < minList.Count - 1; i++)
                     {
                         if (i < maxList.Count)
@@ -615,35 +615,35 @@ namespace TelreVex.Controller
                                 // because the loop ends before any failing beat could close it.
                                 if (i == minList.Count - 2)
                                 {
-                                    if (temp1 >= temp2)
+                                    if (tamanhoSequencia >= melhorTamanho)
                                     {
-                                        posicaoInicioMelhorNistagmo = i - temp1;
+                                        posicaoInicioMelhorNistagmo = i - tamanhoSequencia;
 
-                                        temp1 = temp1 + 1;
+                                        tamanhoSequencia = tamanhoSequencia + 1;
 
-                                        countBatimentos = temp1 + 1;
+                                        countBatimentos = tamanhoSequencia + 1;
 
-                                        temp2 = temp1 + 1;
+                                        melhorTamanho = tamanhoSequencia + 1;
                                     }
                                 }
                                 else
-                                    temp1 = temp1 + 1;
+                                    tamanhoSequencia = tamanhoSequencia + 1;
                             }
                             else
                             {
                                 // A failed beat closes the current run. It is kept when it is at
                                 // least as long as the best so far, so a tie moves to the later
                                 // run.
-                                if (temp1 >= temp2)
+                                if (tamanhoSequencia >= melhorTamanho)
                                 {
-                                    posicaoInicioMelhorNistagmo = i - temp1;
+                                    posicaoInicioMelhorNistagmo = i - tamanhoSequencia;
 
-                                    countBatimentos = temp1 + 1;
+                                    countBatimentos = tamanhoSequencia + 1;
 
-                                    temp2 = temp1 + 1;
+                                    melhorTamanho = tamanhoSequencia + 1;
                                 }
 
-                                temp1 = 0;
+                                tamanhoSequencia = 0;
                             }
                         }
                     }
@@ -655,12 +655,12 @@ namespace TelreVex.Controller
                         for (int i = posicaoInicioMelhorNistagmo; i < posicaoInicioMelhorNistagmo + countBatimentos - 1; i++)
                         {
                             if (minList.Count > i + 1)
-                                temp3.Add(Math.Abs(times[minList[i + 1]] - times[minList[i]]));
+                                intervalosBatimentos.Add(Math.Abs(times[minList[i + 1]] - times[minList[i]]));
                         }
 
-                        if (temp3.Count > 0)
+                        if (intervalosBatimentos.Count > 0)
                         {
-                            double tempAverageTime = temp3.Average();
+                            double tempAverageTime = intervalosBatimentos.Average();
 
                             // A zero mean gap leaves frequencia at 0.
                             if (tempAverageTime != 0)
@@ -670,28 +670,28 @@ namespace TelreVex.Controller
                 }
                 else if (string.Equals(sentido, "Direita"))
                 {
-                    List<int> temp4 = new List<int>();
-                    List<int> temp5 = new List<int>();
+                    List<int> minimosFiltrados = new List<int>();
+                    List<int> maximosFiltrados = new List<int>();
 
                     // Mirror of the "Esquerda" pairing, driven by maxima.
                     for (int i = 0; i < maxList.Count; i++)
                     {
-                        if (!temp5.Contains(maxList[i]))
+                        if (!maximosFiltrados.Contains(maxList[i]))
                         {
-                            temp5.Add(maxList[i]);
+                            maximosFiltrados.Add(maxList[i]);
 
                             for (int j = 0; j < minList.Count; j++)
                             {
-                                if (minList[j] > temp5.Last())
+                                if (minList[j] > maximosFiltrados.Last())
                                 {
-                                    if (!temp4.Contains(minList[i]))
+                                    if (!minimosFiltrados.Contains(minList[i]))
                                     {
-                                        temp4.Add(minList[i]);
+                                        minimosFiltrados.Add(minList[i]);
                                     }
                                     else
                                     {
-                                        if (temp5.Count > 0)
-                                            temp5.RemoveAt(temp5.Count - 1);
+                                        if (maximosFiltrados.Count > 0)
+                                            maximosFiltrados.RemoveAt(maximosFiltrados.Count - 1);
                                     }
 
                                     break;
@@ -700,8 +700,8 @@ namespace TelreVex.Controller
                         }
                     }
 
-                    minList = temp4;
-                    maxList = temp5;
+                    minList = minimosFiltrados;
+                    maxList = maximosFiltrados;
 
                     // Mirror of the run search, with the roles of minima and maxima swapped.
                     for (int i = 0; i < maxList.Count - 1; i++)
@@ -712,32 +712,32 @@ namespace TelreVex.Controller
                             {
                                 if (i == maxList.Count - 2)
                                 {
-                                    if (temp1 >= temp2)
+                                    if (tamanhoSequencia >= melhorTamanho)
                                     {
-                                        posicaoInicioMelhorNistagmo = i - temp1;
+                                        posicaoInicioMelhorNistagmo = i - tamanhoSequencia;
 
-                                        temp1 = temp1 + 1;
+                                        tamanhoSequencia = tamanhoSequencia + 1;
 
-                                        countBatimentos = temp1 + 1;
+                                        countBatimentos = tamanhoSequencia + 1;
 
-                                        temp2 = temp1 + 1;
+                                        melhorTamanho = tamanhoSequencia + 1;
                                     }
                                 }
                                 else
-                                    temp1 = temp1 + 1;
+                                    tamanhoSequencia = tamanhoSequencia + 1;
                             }
                             else
                             {
-                                if (temp1 >= temp2)
+                                if (tamanhoSequencia >= melhorTamanho)
                                 {
-                                    posicaoInicioMelhorNistagmo = i - temp1;
+                                    posicaoInicioMelhorNistagmo = i - tamanhoSequencia;
 
-                                    countBatimentos = temp1 + 1;
+                                    countBatimentos = tamanhoSequencia + 1;
 
-                                    temp2 = temp1 + 1;
+                                    melhorTamanho = tamanhoSequencia + 1;
                                 }
 
-                                temp1 = 0;
+                                tamanhoSequencia = 0;
                             }
                         }
                     }
@@ -748,12 +748,12 @@ namespace TelreVex.Controller
                         for (int i = posicaoInicioMelhorNistagmo; i < posicaoInicioMelhorNistagmo + countBatimentos - 1; i++)
                         {
                             if (maxList.Count > i + 1)
-                                temp3.Add(Math.Abs(times[maxList[i + 1]] - times[maxList[i]]));
+                                intervalosBatimentos.Add(Math.Abs(times[maxList[i + 1]] - times[maxList[i]]));
                         }
 
-                        if (temp3.Count > 0)
+                        if (intervalosBatimentos.Count > 0)
                         {
-                            double tempAverageTime = temp3.Average();
+                            double tempAverageTime = intervalosBatimentos.Average();
 
                             if (tempAverageTime != 0)
                                 frequencia = 1 / tempAverageTime;
@@ -1978,14 +1978,14 @@ namespace TelreVex.Controller
 
                                     double amplitudeIdeal = Math.Abs(canalReferencia[maxListRef[i]] - canalReferencia[minListRef[i]]);
 
-                                    double temp14 = Math.Abs(times[maxList[j]] - times[minList[j]]);
+                                    double duracaoBatimento = Math.Abs(times[maxList[j]] - times[minList[j]]);
 
-                                    double velocidade = amplitudeBatimento / temp14;
+                                    double velocidade = amplitudeBatimento / duracaoBatimento;
 
                                     // The latency runs from the reference edge to the response
                                     // start. The ×1000 turns seconds into milliseconds when times
                                     // is in seconds.
-                                    double temp16 = Math.Abs(times[minList[j]] - times[minListRef[i]]) * 1000;
+                                    double latencia = Math.Abs(times[minList[j]] - times[minListRef[i]]) * 1000;
 
                                     // The pair must lie after this reference extreme and before
                                     // both extremes of the next half-period.
@@ -1998,7 +1998,7 @@ namespace TelreVex.Controller
                                         {
                                             if (amplitudeBatimento > filtroAmplitude)
                                             {
-                                                tempLatenciaDireita.Add(temp16);
+                                                tempLatenciaDireita.Add(latencia);
                                                 tempAmplitudeDireita.Add(amplitudeBatimento);
                                                 tempAmplitudeDirIdeal.Add(amplitudeIdeal);
                                                 tempVelocidadeDireita.Add(velocidade);
@@ -2045,11 +2045,11 @@ namespace TelreVex.Controller
 
                                     double amplitudeIdeal = Math.Abs(canalReferencia[maxListRef[i]] - canalReferencia[minListRef[i]]);
 
-                                    double temp14 = Math.Abs(times[maxList[j]] - times[minList[j]]);
+                                    double duracaoBatimento = Math.Abs(times[maxList[j]] - times[minList[j]]);
 
-                                    double velocidade = amplitudeBatimento / temp14;
+                                    double velocidade = amplitudeBatimento / duracaoBatimento;
 
-                                    double temp16 = Math.Abs(times[maxList[j]] - times[maxListRef[i]]) * 1000;
+                                    double latencia = Math.Abs(times[maxList[j]] - times[maxListRef[i]]) * 1000;
 
                                     if ((minList[j] > minListRef[i] && minList[j] < minListRef[i + 1] && minList[j] < maxListRef[i + 1]) &&
                                         (maxList[j] > minListRef[i] && maxList[j] < minListRef[i + 1] && maxList[j] < maxListRef[i + 1]))
@@ -2058,7 +2058,7 @@ namespace TelreVex.Controller
                                         {
                                             if (amplitudeBatimento > filtroAmplitude)
                                             {
-                                                tempLatenciaEsquerda.Add(temp16);
+                                                tempLatenciaEsquerda.Add(latencia);
                                                 tempAmplitudeEsquerda.Add(amplitudeBatimento);
                                                 tempAmplitudeEsqIdeal.Add(amplitudeIdeal);
                                                 tempVelocidadeEsquerda.Add(velocidade);
@@ -2109,15 +2109,15 @@ namespace TelreVex.Controller
 
                                 double amplitudeIdeal = Math.Abs(canalReferencia[maxListRef.Last()] - canalReferencia[minListRef.Last()]);
 
-                                double temp14 = Math.Abs(times[maxList[i]] - times[minList[i]]);
+                                double duracaoBatimento = Math.Abs(times[maxList[i]] - times[minList[i]]);
 
-                                double velocidade = amplitudeBatimento / temp14;
+                                double velocidade = amplitudeBatimento / duracaoBatimento;
 
-                                double temp16 = Math.Abs(times[maxList[i]] - times[maxListRef.Last()]) * 1000;
+                                double latencia = Math.Abs(times[maxList[i]] - times[maxListRef.Last()]) * 1000;
 
                                 if (amplitudeBatimento > filtroAmplitude)
                                 {
-                                    tempLatenciaDireita.Add(temp16);
+                                    tempLatenciaDireita.Add(latencia);
                                     tempAmplitudeDireita.Add(amplitudeBatimento);
                                     tempAmplitudeDirIdeal.Add(amplitudeIdeal);
                                     tempVelocidadeDireita.Add(velocidade);
@@ -2152,15 +2152,15 @@ namespace TelreVex.Controller
 
                                 double amplitudeIdeal = Math.Abs(canalReferencia[maxListRef.Last()] - canalReferencia[minListRef.Last()]);
 
-                                double temp14 = Math.Abs(times[maxList[i]] - times[minList[i]]);
+                                double duracaoBatimento = Math.Abs(times[maxList[i]] - times[minList[i]]);
 
-                                double velocidade = amplitudeBatimento / temp14;
+                                double velocidade = amplitudeBatimento / duracaoBatimento;
 
-                                double temp16 = Math.Abs(times[maxList[i]] - times[maxListRef.Last()]) * 1000;
+                                double latencia = Math.Abs(times[maxList[i]] - times[maxListRef.Last()]) * 1000;
 
                                 if (amplitudeBatimento > filtroAmplitude)
                                 {
-                                    tempLatenciaEsquerda.Add(temp16);
+                                    tempLatenciaEsquerda.Add(latencia);
                                     tempAmplitudeEsquerda.Add(amplitudeBatimento);
                                     tempAmplitudeEsqIdeal.Add(amplitudeIdeal);
                                     tempVelocidadeEsquerda.Add(velocidade);
@@ -2300,7 +2300,7 @@ namespace TelreVex.Controller
 
                 List<string> sentidos = new List<string>();
 
-                double temp1 = 0;
+                double velocidadeMaxima = 0;
 
                 // micro velocidades
                 for (int i = 0; i < minList.Count; i++)
@@ -2334,7 +2334,7 @@ namespace TelreVex.Controller
                 {
                     media = velocidades.Average();
 
-                    temp1 = velocidades.Max();
+                    velocidadeMaxima = velocidades.Max();
                     countBatimentos = velocidades.Count;
 
                     // The frequency is estimated only from three or more beats, as 1 / (mean time
@@ -2387,7 +2387,7 @@ namespace TelreVex.Controller
                             posicaoFimBatimento = canal.Count - 1;
                     }
 
-                    return temp1;
+                    return velocidadeMaxima;
                 }
                 else
                     return 0;
