@@ -23,7 +23,7 @@ namespace TelreVex.View
         private int idPaciente;
         private bool isPlaying = false;
         private String canalAtual = "Lateral Esquerdo";
-        private int canalAtualSuporte = 0;
+        private int canalAtualSuporte = LATERAL_ESQUERDO;
         private int indexSinalAtual = 0;
         private float tempoPercorrido = 0;
         private int ultimoIndex = 0;
@@ -468,7 +468,7 @@ namespace TelreVex.View
             else
             {
                 String[] nomesCanais = { "Lateral Esquerdo", "Lateral Direito", "Anterior Esquerdo", "Anterior Direito", "Posterior Esquerdo", "Posterior Direito" };
-                canalAtualSuporte = 0;
+                canalAtualSuporte = LATERAL_ESQUERDO;
                 while (canalAtualSuporte < nomesCanais.Length - 1 && !provasHit.ContainsKey(nomesCanais[canalAtualSuporte])) canalAtualSuporte++;
                 canalAtual = nomesCanais[canalAtualSuporte];
                 if (provasHit.ContainsKey(canalAtual))
@@ -591,7 +591,7 @@ namespace TelreVex.View
                 // This branch also handles the end of the whole exam during playback. The caller
                 // AvancarSinal then calls Reset and goes back to the first stimulus.
                 String[] nomesCanais = { "Lateral Esquerdo", "Lateral Direito", "Anterior Esquerdo", "Anterior Direito", "Posterior Esquerdo", "Posterior Direito" };
-                canalAtualSuporte = 0;
+                canalAtualSuporte = LATERAL_ESQUERDO;
                 while (canalAtualSuporte < nomesCanais.Length - 1 && !provasHit.ContainsKey(nomesCanais[canalAtualSuporte])) canalAtualSuporte++;
                 canalAtual = nomesCanais[canalAtualSuporte];
                 if (provasHit.ContainsKey(canalAtual))
