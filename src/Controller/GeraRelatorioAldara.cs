@@ -65,11 +65,8 @@ namespace TelreVex.Controller
         {
             CarregaDados();
 
-            // Convert.ToDateTime parses with the current culture, so the stored birth date must be
-            // in a format that culture can read.
-            DateTime birthday = Convert.ToDateTime(paciente.DataNascimento);
-            DateTime today = new DateTime();
-            today = DateTime.Now;
+            DateTime birthday = paciente.DataNascimento;
+            DateTime today = DateTime.Now;
             int age = today.Year - birthday.Year;
 
             // Takes one year off when this year's birthday has not come yet. Born 10 Dec 1980, run

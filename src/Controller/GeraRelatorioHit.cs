@@ -57,11 +57,10 @@ namespace TelreVex.Controller
 
             // Age in whole years: the year difference, minus one if this year's birthday has not
             // yet come.
-            DateTime idade = Convert.ToDateTime(paciente.DataNascimento);
-            DateTime today = new DateTime();
-            today = DateTime.Now;
-            int age = today.Year - idade.Year;
-            if (idade > today.AddYears(-age)) age--;
+            DateTime nascimento = paciente.DataNascimento;
+            DateTime today = DateTime.Now;
+            int age = today.Year - nascimento.Year;
+            if (nascimento > today.AddYears(-age)) age--;
 
             using (PdfDocument document = new PdfDocument())
             {

@@ -25,9 +25,8 @@ namespace TelreVex.Model
             // Age counts whole years: a birth date of 10 March 1990 read on 9 March 2024 gives
             // 2024 - 1990 = 34, then drops to 33 because the birthday has not yet arrived this
             // year.
-            DateTime nasc = Convert.ToDateTime(this.DataNascimento);
-            DateTime today = new DateTime();
-            today = DateTime.Now;
+            DateTime nasc = this.DataNascimento;
+            DateTime today = DateTime.Now;
             int age = today.Year - nasc.Year;
             if (nasc > today.AddYears(-age)) age--;
             string s = string.Empty;
