@@ -1137,8 +1137,8 @@ namespace TelreVex.Controller
 
                 for (int i = 1; i < posRefOficial.Count; i++)
                 {
-                    // The reference positions are also read from canal, not from canalReferencia.
-                    canalRefP.Add(Math.Abs(canal[posRefOficial[i]] - canal[posRefOficial[i - 1]]));
+                    // The size of each reference half-cycle, read from canalReferencia.
+                    canalRefP.Add(Math.Abs(canalReferencia[posRefOficial[i]] - canalReferencia[posRefOficial[i - 1]]));
                 }
 
                 for (int i = 0; i < canalRefP.Count; i++)
