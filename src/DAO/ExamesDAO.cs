@@ -15,7 +15,8 @@ namespace TelreVex.DAO
     /// <summary>
     /// Data access for exams and their tests. Every method opens its own connection and catches all
     /// exceptions, writing them to the console. Failures never reach the caller: readers return
-    /// their default or partly filled value, and writers simply do nothing.
+    /// their default or partly filled value, and writers simply do nothing (InserirProvaAoExame for
+    /// an Aldara test returns false).
     /// </summary>
     class ExamesDAO : DataBaseClass
     {
@@ -946,9 +947,10 @@ namespace TelreVex.DAO
         /// Inserts the provas row for a test, then one row in that test's detail table. The detail
         /// values come from the static result classes, such as NistagmoEspontaneo.rotinas, not from
         /// the prova argument. Those classes must hold this test's results when the method is
-        /// called.
+        /// called. Both rows are written in one transaction: when either insert fails, neither is
+        /// kept and the method returns false.
         /// </summary>
-        public void InserirProvaAoExame(Prova prova, int idExame, int idPaciente)
+        public bool InserirProvaAoExame(Prova prova, int idExame, int idPaciente)
         {
             try
             {
@@ -959,6 +961,7 @@ namespace TelreVex.DAO
                 using (NpgsqlConnection con = new NpgsqlConnection(connString))
                 {
                     con.Open();
+                    NpgsqlTransaction transacao = con.BeginTransaction();
 
                     // Vetor em C# precisa ser convertido em String no formato JSON para Inserir no Banco                                   
                     string canal1 = JsonConvert.SerializeObject(prova.Canal1);
@@ -967,8 +970,8 @@ namespace TelreVex.DAO
                     string canalReferencia = JsonConvert.SerializeObject(prova.CanalReferencia);
                     string times = JsonConvert.SerializeObject(prova.Times);
 
-                    // The provas insert and the detail insert below are separate statements with
-                    // no transaction. If the second fails, the provas row remains.
+                    // The provas insert and the detail insert below commit together. If the second
+                    // fails, closing the connection rolls the provas row back.
                     string sql = string.Format("Insert Into provas(nomeprova,idexame_fk,idpaciente_fk,canal1,canal2,canal3,canalreferencia,times,tempo,resultados,provaalterada,tipoanalise) " +
                     "values(@nomeprova,'{0}','{1}',ARRAY{2},ARRAY{3},ARRAY{4},ARRAY{5},ARRAY{6},'{7}',@resultados,'{8}',@tipoanalise)",
                                             idExame, idPaciente, canal1, canal2, canal3, canalReferencia, times, prova.Tempo, prova.ProvaAlterada);
@@ -1518,8 +1521,10 @@ namespace TelreVex.DAO
                         comd.Parameters.AddRange(parametros.ToArray());
                         comd.ExecuteNonQuery();
                     }
+                    transacao.Commit();
                     con.Close();
                 }
+                return true;
             }
             catch (NpgsqlException ex)
             {
@@ -1531,6 +1536,7 @@ namespace TelreVex.DAO
                 Console.WriteLine(ex.ToString());
 
             }
+            return false;
         }
 
         /// <summary>

@@ -1438,7 +1438,7 @@ namespace TelreVex.View
 
         /// <summary>
         /// A test is saved only once per name. A repeated finish with the same name changes neither
-        /// the dictionary nor the database.
+        /// the dictionary nor the database. The user is told when the database does not take it.
         /// </summary>
         private void AdicionaProvaAoExame()
         {
@@ -1447,7 +1447,8 @@ namespace TelreVex.View
                 if (!Model.Exame.ProvasFinalizadasAldara.ContainsKey(provaAtual.Text))
                 {
                     Model.Exame.ProvasFinalizadasAldara.Add(provaAtual.Text, provaAtual);
-                    examesDAO.InserirProvaAoExame(provaAtual, idExame, idPaciente);
+                    if (!examesDAO.InserirProvaAoExame(provaAtual, idExame, idPaciente))
+                        MessageBox.Show("Não foi possível salvar a prova " + provaAtual.Text + " no banco de dados.", "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
         }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using TelreVex.DAO;
 using TelreVex.Model;
 using Xunit;
 
@@ -23,6 +25,24 @@ namespace TelreVex.Tests
 
             Assert.Equal(0.8, Math.Round(RastreioPendular.rotinas[0].ganhoEsq, 1));
             Assert.Equal(0.8, Math.Round(RastreioPendular.rotinas[0].ganhoDir, 1));
+        }
+
+        [Fact]
+        public void ProvaQueOBancoRecusaNaoFicaPelaMetade()
+        {
+            int[] ids = RelatoriosTests.Exame("Aldara");
+            // With no routine the detail row's arrays are empty, which the database refuses.
+            RastreioPendular.rotinas.Clear();
+            var sinal = new List<double> { 0, 1, 2 };
+            var prova = new RastreioPendular(0, 0) { Text = "Rastreio Pendular", Resultados = "", TipoAnalise = "A", Canal1 = sinal, Canal2 = sinal, Canal3 = sinal, CanalReferencia = sinal, Times = sinal };
+
+            Assert.False(new ExamesDAO().InserirProvaAoExame(prova, ids[0], ids[1]));
+            var provas = new List<string>();
+            var resultados = new List<string>();
+            var alteracoes = new List<bool>();
+            var tipos = new List<string>();
+            new ExamesDAO().GetExameAldaraSemSinalPorIdExameIdPacienteTodasProvas(ids[0], ids[1], ref provas, ref resultados, ref alteracoes, ref tipos);
+            Assert.Empty(provas);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace TelreVex.Tests
         const string Comentario = "Exame compatível com hipofunção vestibular.";
 
         /// <summary>An exam of the given type for a new patient, with the history and comment the report screen saves.</summary>
-        static int[] Exame(string tipo)
+        internal static int[] Exame(string tipo)
         {
             var pacientes = new PacientesDAO();
             string nome = "Maria Aparecida dos Santos " + Guid.NewGuid().ToString("N").Substring(0, 6);
