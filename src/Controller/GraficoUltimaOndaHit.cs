@@ -54,7 +54,7 @@ namespace TelreVex.Controller
             this.canal = canal;
             // Switching channel selects that channel's newest impulse, or 0 when the channel has
             // none.
-            indexSinal = hits.ContainsKey(canal) ? hits[canal].Count - 1 : 0;
+            indexSinal = hits.ContainsKey(canal) && hits[canal].Count > 0 ? hits[canal].Count - 1 : 0;
             this.Invalidate();
         }
         public void SetIndexSinal(int index)

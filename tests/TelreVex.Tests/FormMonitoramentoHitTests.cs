@@ -185,5 +185,19 @@ namespace TelreVex.Tests
             Assert.Single(Telas.Campo<Dictionary<string, ProvaHit>>(form, "provasHit")["Lateral Esquerdo"].hits);
             form.Close();
         }
+
+        [Fact]
+        public void GraficoDoUltimoImpulsoVoltaAUmCanalSemImpulsos()
+        {
+            var grafico = new GraficoUltimaOndaHit();
+            grafico.AddSinal(FormVisualizadorHitTests.Prova("Lateral Esquerdo", 1, 150, 0).hits[0], "Lateral Esquerdo");
+            grafico.RmvSinal();
+            grafico.SetCanal("Lateral Direito");
+            grafico.SetCanal("Lateral Esquerdo");
+
+            grafico.RmvSinal();
+
+            Assert.Equal(0, grafico.GetCountSinais());
+        }
     }
 }
